@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MexCondividi : MonoBehaviour {
+
+	void OnMouseUp () {
+		gameObject.SetActive(false);
+	}
+}

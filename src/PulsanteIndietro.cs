@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads scene 2 synchronously.
+/// </summary>
+public class PulsanteIndietro : Pulsante {
+
+	public override void AzionePulsante(){
+		Application.LoadLevel(2);
+	}
+}

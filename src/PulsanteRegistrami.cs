@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections;
+
+public class PulsanteRegistrami : Pulsante{
+
+	public MenuRegistrazione menu;
+	public Form form;
+	public override void AzionePulsante(){
+		System.Collections.Generic.IDictionary<string, string> dati = form.validate ();
+		if( dati == null){
+			Debug.Log ("Form non validato");
+			return;
+		}
+		System.DateTime date;
+		bool err = true;
+		// Built as month/day/year; the parse result depends on the current culture.
+		if (System.DateTime.TryParse (dati ["Mese"] + "/" + dati ["Giorno"] + "/" + dati ["Anno"], out date)) {
+			
+			System.TimeSpan spun = System.DateTime.Now.Subtract(date);
+			System.DateTime CurrentAge = new System.DateTime (1, 1, 1);
+			// Adding the elapsed time to year 1 and subtracting 1 gives whole years; born ten
+			// years ago gives 10.
+			var currentAge = (CurrentAge + spun).Year - 1;
+			
+			// A flag of false marks an invalid date: ages up to 14 or an unreadable date.
+			if (currentAge <= 14)
+				err = false;
+		} else
+			err = false;
+		
+		if (!err) {
+			form.setErrore ("Mese");
+			form.setErrore ("Giorno");
+			form.setErrore ("Anno");
+		}
+		
+		bool err2 = true;
+		// The case-insensitive comparison treats "Abc" and "abc" as matching.
+		if (string.Compare (dati ["Pwd"], dati ["Conferma"], true) != 0) {
+			form.setErrore ("Pwd");
+			form.setErrore ("Conferma");
+			err2 = false;
+		}
+		
+		// Both checks run first, so every bad field is marked before returning.
+		if (!err2 || !err) {
+			Debug.Log ("Form non validato2");
+			return;
+		}
+		
+		menu.waitingWindow = true;
+		SocialPlugin.vaiRegistrazione(dati["Cognome"], dati["Anno"],dati["Mese"],dati["Giorno"],dati["Email"],dati["Nome"],dati["Pwd"], new delegatoSocial(Ok), new delegatoSocial(Errore),this);
+		Debug.Log ("Form validato");
+	}
+	
+	void Ok(){
+		menu.waitingWindow = false;
+		menu.pulsanti.SetActive (false);
+		menu.alertOkRegistrazione.SetActive (true);
+	}
+	void Errore(){
+		menu.waitingWindow = false;
+		menu.alertRegistrato.SetActive(true);
+		menu.pulsanti.SetActive (true);
+	}
+}
