@@ -32,7 +32,7 @@ public sealed class Analytics : MonoBehaviour {
 		Evento(page, string.Empty, string.Empty, string.Empty, 0);
 	}
 	
-	public static void Evento(string page, string category, string action, string opt_label, int opt_value) {
+	public static void Evento(string page, string category, string action, string opt_label, int opt_value = 0) {
 		
 		// The hit is built on the main thread because it reads Screen and Application and creates
 		// a WWW, which Unity allows only there.

@@ -22,6 +22,7 @@ public class CameraMenu : MonoBehaviour {
             Destroy(gameObject);
         } else {
             istanza = this;
+            Login.login();
         }
         DontDestroyOnLoad(gameObject);
         AudioSource audio = istanza.GetComponent<AudioSource>();

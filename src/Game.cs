@@ -513,6 +513,8 @@ public class Game : MonoBehaviour
         StreamWriter output;
         TcpClient client;
         Game game;
+        public static string indirizzo = "203.0.113.10";
+        public static int porta = 60000;
 
         public Connessione(Game g)
         {
@@ -527,7 +529,7 @@ public class Game : MonoBehaviour
             });
             try
             {
-                client = new TcpClient("203.0.113.10", 60000);
+                client = new TcpClient(indirizzo, porta);
                 input = new StreamReader(client.GetStream(), Encoding.UTF8);
                 output = new StreamWriter(client.GetStream());
             }

@@ -6,7 +6,7 @@ public class Login {
     public static string sito = "http://203.0.113.72:8888/Ixvanor/Sito/Ajax";
 
 	public static Utente login () {
-        if (!PlayerPrefs.HasKey("email") || !PlayerPrefs.HasKey("pwd")) {
+        if (!PlayerPrefs.HasKey("email") || !PlayerPrefs.HasKey("password")) {
 			int cont = PlayerPrefs.GetInt("numeroAvvio");
 			giocoSenzaLogin();
 			if(cont<5) {
@@ -19,7 +19,7 @@ public class Login {
         }
 
         string email = PlayerPrefs.GetString("email");
-        string pwd = PlayerPrefs.GetString("pwd");
+        string pwd = PlayerPrefs.GetString("password");
 
         WWW dati = new WWW(sito+"/Login.php?email=" + WWW.EscapeURL(email) + "&password=" + WWW.EscapeURL(pwd));
 

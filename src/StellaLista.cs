@@ -73,6 +73,10 @@ public class StellaLista : MonoBehaviour {
 		
 	}
 	
+	void OnMouseUp(){
+		Click();
+	}
+
 	/// <summary>
 	/// onClick.
 	/// </summary>

@@ -4,6 +4,10 @@ public class StellaMenu : MonoBehaviour {
 	
 	public PopupAvanzamento popup;
 
+	void Start () {
+		Verifica();
+	}
+
 	public void Verifica () {
         int stella;
         int stellaPrec;

@@ -1,37 +1,3 @@
-public enum TipoRichiesta{
-	Login,
-	Pesca,
-	Scarta,
-	AggiungiACombinazione,
-	CreaCombinazione,
-	PescaScarti,
-	Alive,
-}
-
-public enum TipoRisposta{	
-	//messaggi speciali
-	AccessoAnomalo,
-	ErrorePassword,
-	ErroreInterno,
-
-	//messaggi di risposta
-	OK,
-	NumeroGiocatori,
-	AvvioPartita,
-	CartaAttivo,
-	CartaPassivo,
-	PosizioneGiocatore,
-	TurnoGiocatore,
-	PozzettoPreso,
-	CombinazioneCreata,
-	CartaCombinazione,
-	CartaScartata,
-	ScartiPescati,
-	FinePartita
-	
-
-
-}
 internal static class TipoRispostaMethods{
 
 	public static TipoRisposta getTipo(string s){
