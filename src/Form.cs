@@ -13,7 +13,7 @@ public class Form : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKeyDown (KeyCode.Tab)) {
+		if (Input.GetKeyDown (KeyCode.Tab) && focused != -1 && testi[focused].focused) {
 			FocusAvanti();
 		}
 	}
@@ -51,8 +51,8 @@ public class Form : MonoBehaviour {
 	}
 
 	public void CambiaFocus(TextInput testo) {
-		if(focused != -1)
-			testi[focused].focused = false;
+		foreach (TextInput t in FindObjectsOfType<TextInput>())
+			t.focused = false;
 		int i = testi.IndexOf (testo);
 		testi[i].focused = true;
 		focused = i;

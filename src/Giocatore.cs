@@ -55,13 +55,11 @@ public class Giocatore : Contenitore {
 
 	/// <summary>
 	/// The seat played carta, which was made visible for it: one of its face-down cards leaves the
-	/// hand.
+	/// hand. The card object is left alone, since the deal may still be moving it.
 	/// </summary>
 	public void Scarta(Carta carta) {
-		Carta coperta = carte[0];
-		carte.RemoveAt(0);
-		if (coperta != null)
-			Destroy(coperta.gameObject);
+		if (carte.Count != 0)
+			carte.RemoveAt(0);
 	}
 
 	public virtual void spostaCarta(Carta carta, Carta destinazione) {

@@ -34,6 +34,9 @@ public class GiocatoreAttivo : Giocatore {
 	}
 
 	void Sposta(Carta c) {
+		// A card still flying in from a deal keeps its tween, whose end hands on the deal.
+		if (c.animazione != null && iTween.Count(c.gameObject) > 0)
+			return;
 		Vector3 pos = PosizioneCarta(c);
 		if (c.isSelezionata)
 			pos += new Vector3(0f, 0.337f, 0f);

@@ -21,8 +21,9 @@ public class Mazzo : MonoBehaviour {
 		Carta c = (Carta) Instantiate(prefabCarta, transform.position, transform.rotation);
 		c.seme = seme;
 		c.numero = numero;
-		c.giocatore = g;
 		c.gameObject.SetActive(false);
+		// The card joins the hand at once, so that a move the seat makes meanwhile finds it.
+		g.InsertCarta(c);
 		daDare.Enqueue(c);
 		if (daDare.Count == 1)
 			Dai();
@@ -31,7 +32,6 @@ public class Mazzo : MonoBehaviour {
 	void Dai() {
 		Carta c = daDare.Peek();
 		c.gameObject.SetActive(true);
-		c.giocatore.InsertCarta(c);
 		game.SuonoCartaTavolo.Play();
 		c.MoveTo(iTween.Hash("position", c.giocatore.PosizioneCarta(c) - portaCartaPrimoPiano, "time", 0.4f,
 		                     "oncomplete", "FineAnimazioneCarta", "oncompletetarget", gameObject,
