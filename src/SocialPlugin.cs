@@ -117,6 +117,8 @@ public class SocialPlugin
 		}else{
 			if(!FB.IsLoggedIn){
 				FB.Login(permessiFB, LoginCallback);
+			}else{
+				FB.API("/me?", Facebook.HttpMethod.GET, MeCallback);
 			}
 		}
 	}

@@ -53,8 +53,8 @@ public class iTween : MonoBehaviour {
         tw.time = h.ContainsKey("time") ? Convert.ToSingle(h["time"]) : 1f;
         tw.delay = h.ContainsKey("delay") ? Convert.ToSingle(h["delay"]) : 0f;
         tw.local = h.ContainsKey("islocal") && Convert.ToBoolean(h["islocal"]);
-        object e2 = h["easetype"];
-        if (e2 != null) tw.ease = e2 is EaseType ? (EaseType)e2 : (EaseType)Enum.Parse(typeof(EaseType), e2.ToString(), true);
+        object type = h["easetype"];
+        if (type != null) tw.ease = type is EaseType ? (EaseType)type : (EaseType)Enum.Parse(typeof(EaseType), type.ToString(), true);
     }
 
     void Halt() {

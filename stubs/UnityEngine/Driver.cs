@@ -133,13 +133,19 @@ public static class Driver {
         List<string> lines = new List<string>();
         foreach (string l in GUI.drawn) lines.Add(l.Replace("\n", "\\n"));
         foreach (GameObject go in Engine.scene) {
-            if (!go.activeInHierarchy) continue;
+            if (!go.activeInHierarchy || !Seen(go)) continue;
             SpriteRenderer r = go.GetComponent<SpriteRenderer>();
             TextMesh t = go.GetComponent<TextMesh>();
             if (r != null && r.enabled && r.sprite != null) lines.Add(Engine.Path(go) + ": " + r.sprite.name);
             if (t != null && !string.IsNullOrEmpty(t.text)) lines.Add(Engine.Path(go) + ": \"" + t.text.Replace("\n", "\\n") + "\"");
         }
         return string.Join("\n", lines);
+    }
+
+    // Out of the camera's view, or shrunk to a speck (a closed popup), an object is not seen.
+    static bool Seen(GameObject go) {
+        Vector3 s = go.transform.lossyScale, p = Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(go.transform.position);
+        return Mathf.Abs(s.x) >= 0.1f && Mathf.Abs(s.y) >= 0.1f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
     }
 
     public static string Execute(string line) {
