@@ -134,7 +134,6 @@ public static class GameScene {
         g.nomeScorrevole = scorrevole;
 
         GameObject popup = Scene.Sprite("popup", seat.transform, "popupGiocatore", 0f, 0f, -4f).gameObject;
-        popup.transform.localScale = new Vector3(0.07199962f, 0.07199962f, 1f);
         PopupGiocatore p = popup.AddComponent<PopupGiocatore>();
         p.nome = PopupText("Nome", popup, 2f);
         p.giocate = PopupText("Giocate", popup, 1f);
@@ -145,6 +144,7 @@ public static class GameScene {
         p.testoNome = p.nome.gameObject;
         p.nonRegistrato = Scene.Text("NonRegistrato", popup.transform, "Giocatore non registrato").gameObject;
         g.popup = p;
+        popup.transform.localScale = new Vector3(0.07199962f, 0.07199962f, 1f);
         if (typeof(T) != typeof(GiocatoreAttivo)) {
             seat.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("TOP");
             seat.AddComponent<BoxCollider>();

@@ -65,8 +65,8 @@ public static class Harness {
 
     /// <summary>Every card of the hand has landed.</summary>
     public static bool Dealt() {
-        foreach (Carta c in Hand.GetComponentsInChildren<Carta>())
-            if (c.animazione != null) return false;
+        foreach (Carta c in Hand.GetComponentsInChildren<Carta>(true))
+            if (c.animazione != null || !c.gameObject.activeSelf) return false;
         return true;
     }
 

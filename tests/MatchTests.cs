@@ -1,9 +1,38 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Harness;
 
 public class MatchTests {
+
+    static Carta[] Cards() {
+        return Hand.GetComponentsInChildren<Carta>().Where(c => c.giocatore == Hand).ToArray();
+    }
+
+    static bool Holds(int numero, Semi seme) {
+        return Cards().Any(c => c.numero == numero && c.seme == seme);
+    }
+
+    /// <summary>A card of the hand that no other object on the table shows, so its sprite names it.</summary>
+    static string Unique() {
+        SpriteRenderer[] shown = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>();
+        return Cards().Select(c => c.GetComponent<SpriteRenderer>().sprite.name)
+            .First(n => n != "JR" && n != "JN" && shown.Count(r => r.sprite != null && r.sprite.name == n) == 1);
+    }
+
+    /// <summary>Plays the player's turns, a draw and a discard each, until the condition holds.</summary>
+    static void PlayUntil(Func<bool> condition) {
+        for (int turn = 0; turn < 40 && !condition(); turn++) {
+            Until(() => condition() || (Match.turnoGiocatore && !Match.pescato && Dealt()));
+            if (condition()) return;
+            Click("Mazzo");
+            Until(Dealt);
+            Driver.Drag(Unique(), "MonteScarti");
+            Until(() => condition() || !Match.turnoGiocatore);
+        }
+        Assert.True(condition());
+    }
 
     [Fact]
     public void StartingAMatchDealsElevenCardsToEachSeatAndShowsTheTurn() {
@@ -14,9 +43,97 @@ public class MatchTests {
         Until(() => Driver.Show().Contains("label: Cerco altri giocatori..."));
         Until(() => Hand.NumeroCarte() == 11 && Match.squadre[1].giocatori[1].NumeroCarte() >= 11);
         Assert.Equal(1, PlayerPrefs.GetInt("spiegazioni"));
-        Assert.Equal("Tu", Hand.nome);
         Assert.Equal(new[] { "Anna", "Carla", "Tu" }, new[] { Match.squadre[1].giocatori[1].nome, Match.squadre[0].giocatori[1].nome, Hand.nome });
         Until(() => Match.turnoGiocatore);
         Assert.Contains("Tu/turno: turno", Driver.Show());
+    }
+
+    [Fact]
+    public void ClickingASeatOpensItsPlayersPopupAndClickingAgainClosesIt() {
+        MyTurn();
+        Click("Destra");
+        Assert.True(Match.squadre[1].giocatori[1].popup.aperto);
+        Driver.Wait(1f);
+        string show = Driver.Show();
+        Assert.Contains("Destra/popup/Nome: \"Anna\"", show);
+        Assert.Contains("Destra/popup/Rating: \"Rating: 0.40\"", show);
+        Click("Destra");
+        Driver.Wait(1f);
+        Assert.False(Match.squadre[1].giocatori[1].popup.aperto);
+        Assert.DoesNotContain("Destra/popup/Nome", Driver.Show());
+    }
+
+    [Fact]
+    public void ADrawTakesTheAnnouncedCardOnceATurn() {
+        MyTurn();
+        int numero = Match.mazzo.numero_prossima;
+        Semi seme = Match.mazzo.seme_prossima;
+        int held = Cards().Count(c => c.numero == numero && c.seme == seme);
+        Click("Mazzo");
+        Until(() => Hand.NumeroCarte() == 12 && Dealt());
+        Assert.Equal(held + 1, Cards().Count(c => c.numero == numero && c.seme == seme));
+        Click("Mazzo");
+        Assert.Contains("label: Hai gia pescato!", Driver.Show());
+        Driver.Press("OK");
+        Assert.Equal(12, Hand.NumeroCarte());
+    }
+
+    [Fact]
+    public void SelectedCardsOrCardsDraggedOneByOneLayANewMeldAndCancelReturnsThem() {
+        MyTurn();
+        Click("3C", "7Q", "JF");
+        Assert.DoesNotContain("Cala: Cala", Driver.Show());
+        Click("7Q", "JF", "3Q", "3P");
+        Assert.Contains("Cala: Cala", Driver.Show());
+        Click("Cala");
+        Until(() => Match.squadre[0].combinazioni.Count == 1);
+        Assert.Equal(3, Match.squadre[0].combinazioni[0].NumeroCarte());
+        Assert.Equal(8, Hand.NumeroCarte());
+        Driver.Drag("7Q", "NuovaCombinazione");
+        Driver.Drag("8Q", "NuovaCombinazione");
+        Assert.Equal(6, Hand.NumeroCarte());
+        Click("Annulla");
+        Assert.Equal(8, Hand.NumeroCarte());
+        Driver.Wait(1.5f);
+        Driver.Drag("7Q", "NuovaCombinazione");
+        Driver.Drag("8Q", "NuovaCombinazione");
+        Driver.Drag("9Q", "NuovaCombinazione");
+        Assert.Contains("label: Sicuro di voler creare", Driver.Show());
+        Driver.Press("Si");
+        Until(() => Match.squadre[0].combinazioni.Count == 2);
+        Assert.Equal(5, Hand.NumeroCarte());
+        Assert.False(Match.noConnessione.activeSelf || Match.partitaTerminata.activeSelf);
+    }
+
+    [Fact]
+    public void ACardDroppedOnTheTeamsMeldFitsOrComesBack() {
+        MyTurn();
+        Click("3C", "3Q", "3P", "Cala");
+        Until(() => Match.squadre[0].combinazioni.Count == 1);
+        Driver.Drag("7Q", "Squadra1/Combinazione(Clone)");
+        Assert.Equal(3, Match.squadre[0].combinazioni[0].NumeroCarte());
+        Until(() => Holds(7, Semi.Quadri) && Driver.Show().Contains("Tu/Carta(Clone): 7Q"));
+        Driver.Drag("3F", "Squadra1/Combinazione(Clone)");
+        Until(() => Match.squadre[0].combinazioni[0].NumeroCarte() == 4);
+        Assert.Equal(7, Hand.NumeroCarte());
+        Assert.False(Match.partitaTerminata.activeSelf);
+    }
+
+    [Fact]
+    public void TheHandSortsByNumberOrSuitAndACardDroppedOnAnotherMovesThere() {
+        MyTurn();
+        Click("Zip");
+        Driver.Wait(1f);
+        Assert.Contains("PerNumero: PerNumero", Driver.Show());
+        Click("PerNumero");
+        int[] numeri = Cards().OrderBy(c => c.transform.position.x).Select(c => c.numero).ToArray();
+        Assert.Equal(numeri.OrderBy(n => n), numeri);
+        Click("PerSeme");
+        Semi[] semi = Cards().OrderBy(c => c.transform.position.x).Select(c => c.seme).ToArray();
+        Assert.Equal(semi.OrderBy(n => n), semi);
+        Carta primo = Cards().OrderBy(c => c.transform.position.x).First();
+        Driver.Drag("JF", primo.GetComponent<SpriteRenderer>().sprite.name);
+        Driver.Wait(1f);
+        Assert.Equal("JF", Cards().OrderBy(c => c.transform.position.x).First().GetComponent<SpriteRenderer>().sprite.name);
     }
 }

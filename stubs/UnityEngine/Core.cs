@@ -95,10 +95,10 @@ public sealed class GameObject : Object {
         return l.ToArray();
     }
 
-    internal void InChildren<T>(List<T> l) where T : Component {
-        if (!activeInHierarchy) return;
+    internal void InChildren<T>(List<T> l, bool inactive) where T : Component {
+        if (!inactive && !activeInHierarchy) return;
         l.AddRange(GetComponents<T>());
-        foreach (Transform t in transform.kids) t.go.InChildren(l);
+        foreach (Transform t in transform.kids) t.go.InChildren(l, inactive);
     }
 
     public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -130,9 +130,9 @@ public class Component : Object {
     public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
     public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 
-    public T[] GetComponentsInChildren<T>() where T : Component {
+    public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component {
         List<T> l = new List<T>();
-        go.InChildren(l);
+        go.InChildren(l, includeInactive);
         return l.ToArray();
     }
 
