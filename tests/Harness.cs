@@ -13,10 +13,22 @@ using Xunit;
 public static class Harness {
     static Server.Host host;
     static int tcp, http;
+    static bool down;
+    static int seed;
 
     public static void Begin(int scene, params (string key, object value)[] prefs) {
-        if (host == null) {
-            host = Server.Start(tcp, http, 20, 5);
+        Begin(scene, 5, prefs);
+    }
+
+    /// <summary>The seed gives the server stand-in's deal; a test with another seed restarts it.</summary>
+    public static void Begin(int scene, int deal, params (string key, object value)[] prefs) {
+        if (host != null && seed != deal) {
+            host.Stop();
+            host = null;
+        }
+        if (host == null && !down) {
+            seed = deal;
+            host = Server.Start(tcp, http, 20, seed);
             tcp = host.TcpPort;
             http = host.HttpPort;
             Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + http);
@@ -24,6 +36,7 @@ public static class Harness {
             Game.Connessione.porta = tcp;
             Program.RegisterScenes();
         }
+        down = false;
         Driver.Reset();
         PlayerPrefs.FilePath = Path.GetTempFileName();
         foreach ((string key, object value) in prefs) {
@@ -34,10 +47,11 @@ public static class Harness {
         Driver.Frame();
     }
 
-    /// <summary>Stops the server stand-in; the next Begin starts it again on the same ports.</summary>
+    /// <summary>Stops the server stand-in: the next Begin runs without it, the one after starts it again.</summary>
     public static void ServerDown() {
         host.Stop();
         host = null;
+        down = true;
     }
 
     public static void Until(Func<bool> condition, float seconds = 60f) {
@@ -57,8 +71,8 @@ public static class Harness {
     public static GiocatoreAttivo Hand { get { return (GiocatoreAttivo) Match.squadre[0].giocatori[0]; } }
 
     /// <summary>Starts a match past the explanations and waits for the player's turn with eleven cards.</summary>
-    public static void MyTurn() {
-        Begin(3);
+    public static void MyTurn(int deal = 5) {
+        Begin(3, deal);
         Click("Spiegazione1", "Spiegazione2");
         Until(() => Match.turnoGiocatore && Hand.NumeroCarte() == 11 && Dealt());
     }

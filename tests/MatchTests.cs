@@ -21,14 +21,17 @@ public class MatchTests {
             .First(n => n != "JR" && n != "JN" && shown.Count(r => r.sprite != null && r.sprite.name == n) == 1);
     }
 
-    /// <summary>Plays the player's turns, a draw and a discard each, until the condition holds.</summary>
+    /// <summary>Plays the player's turns until the condition holds: a draw, and the drawn card discarded.</summary>
     static void PlayUntil(Func<bool> condition) {
         for (int turn = 0; turn < 40 && !condition(); turn++) {
             Until(() => condition() || (Match.turnoGiocatore && !Match.pescato && Dealt()));
             if (condition()) return;
             Click("Mazzo");
             Until(Dealt);
-            Driver.Drag(Unique(), "MonteScarti");
+            string pescata = Cards().Last().GetComponent<SpriteRenderer>().sprite.name;
+            SpriteRenderer[] shown = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>();
+            bool sola = pescata != "JR" && pescata != "JN" && shown.Count(r => r.sprite != null && r.sprite.name == pescata) == 1;
+            Driver.Drag(sola ? pescata : Unique(), "MonteScarti");
             Until(() => condition() || !Match.turnoGiocatore);
         }
         Assert.True(condition());
@@ -135,5 +138,95 @@ public class MatchTests {
         Driver.Drag("JF", primo.GetComponent<SpriteRenderer>().sprite.name);
         Driver.Wait(1f);
         Assert.Equal("JF", Cards().OrderBy(c => c.transform.position.x).First().GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
+    public void AClickOnThePileOpensItsWindowAndYesTakesEveryCardIntoTheHand() {
+        MyTurn();
+        Assert.Equal(1, Match.monteScarti.NumeroCarte());
+        Click("MonteScarti");
+        Assert.True(Match.monteScarti.finestraMonteScarti.activeSelf);
+        Driver.Wait(1f);
+        Click("Lascia");
+        Assert.False(Match.monteScarti.finestraMonteScarti.activeSelf);
+        Assert.Equal(1, Match.monteScarti.NumeroCarte());
+        Click("MonteScarti");
+        Driver.Wait(1f);
+        Click("Prendi");
+        Until(() => Hand.NumeroCarte() == 12 && Holds(1, Semi.Fiori));
+        Assert.True(Match.pescato);
+        Assert.Equal(0, Match.monteScarti.NumeroCarte());
+    }
+
+    [Fact]
+    public void ACardDroppedOnThePileAfterDrawingEndsTheTurn() {
+        MyTurn();
+        Driver.Drag("JF", "MonteScarti");
+        Assert.Contains("label: Non hai ancora pescato!", Driver.Show());
+        Driver.Press("OK");
+        Click("MonteScarti");
+        Driver.Wait(1f);
+        Click("Prendi");
+        Until(() => Hand.NumeroCarte() == 12 && Dealt());
+        Driver.Drag("AF", "MonteScarti");
+        Assert.Contains("label: l'ultima carta pescata", Driver.Show());
+        Driver.Press("Ok");
+        Driver.Drag("JF", "MonteScarti");
+        Until(() => !Match.turnoGiocatore);
+        Assert.Equal(11, Hand.NumeroCarte());
+        Assert.Equal("JF", Match.monteScarti.GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
+    public void TheOtherSeatsDrawsDiscardsAndMeldsShowOnTheTable() {
+        MyTurn();
+        Giocatore anna = Match.squadre[1].giocatori[1];
+        Assert.Single(Match.squadre[1].combinazioni);
+        Assert.Equal(3, Match.squadre[1].combinazioni[0].NumeroCarte());
+        Assert.Equal(8, anna.NumeroCarte());
+        Assert.Equal("AF", Match.monteScarti.GetComponent<SpriteRenderer>().sprite.name);
+        int mazzo = Match.squadre[0].giocatori[1].NumeroCarte() + Match.squadre[1].giocatori[0].NumeroCarte();
+        PlayUntil(() => Match.squadre[1].giocatori[1].mioTurno);
+        Until(() => Match.monteScarti.NumeroCarte() >= 2);
+        Assert.NotEqual(mazzo, Match.squadre[0].giocatori[1].NumeroCarte() + Match.squadre[1].giocatori[0].NumeroCarte());
+    }
+
+    [Fact]
+    public void AnEmptiedHandTakesThePozzettosElevenCards() {
+        MyTurn(20);
+        PlayUntil(() => Match.pozzettoPrendere > 0);
+        Assert.True(Match.squadre[1].pozzetto);
+        Until(() => !Match.pozzi[0].gameObject.activeSelf);
+        Assert.Contains(11, new[] { Match.squadre[1].giocatori[0].NumeroCarte(), Match.squadre[1].giocatori[1].NumeroCarte() });
+    }
+
+    [Fact]
+    public void AMatchPlayedToTheEndShowsTheScoreWindowAndContinueGoesOn() {
+        MyTurn();
+        PlayUntil(() => Match.isPartitaTerminata && Find("FinestraPunteggio") != null);
+        Driver.Wait(1f);
+        string show = Driver.Show();
+        foreach (string riga in new[] { "Squadra1/Totale", "Squadra2/Totale", "Squadra1/VictoryPoint", "Squadra2/Giocatori" })
+            Assert.Contains("FinestraPunteggio/" + riga + ": ", show);
+        Assert.Contains("Squadra1/Giocatori: \"Tu - Carla\"", show);
+        Click("Continua");
+        Until(() => Application.loadedLevel == 2 || Application.loadedLevel == 5);
+    }
+
+    [Fact]
+    public void EsciOrEscapeAsksLeaveGoesToTheMenuAndNoServerShowsItsPanel() {
+        MyTurn();
+        Click("Esci");
+        Assert.True(Find("AlertEsci").activeSelf);
+        Click("Resta");
+        Assert.False(Find("AlertEsci") != null && Find("AlertEsci").activeSelf);
+        Assert.True(Match.mostraGui);
+        Driver.Key("escape");
+        Click("Abbandona");
+        Until(() => Application.loadedLevel == 2);
+        ServerDown();
+        Begin(3);
+        Click("Spiegazione1", "Spiegazione2");
+        Until(() => Match.noConnessione.activeSelf);
     }
 }

@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using static Harness;
+
+public class MenuTests {
+
+    // What the program prints (opened links, analytics hits) while act runs and until it holds text.
+    public static string Printed(Action act, string text) {
+        TextWriter was = Console.Out;
+        StringWriter sw = new StringWriter();
+        Console.SetOut(sw);
+        try {
+            act();
+            Until(() => sw.ToString().Contains(text));
+            return sw.ToString();
+        } finally {
+            Console.SetOut(was);
+        }
+    }
+
+    // A registered player's stored login: email, password, session.
+    public static string[] NewPlayer() {
+        string email = Guid.NewGuid().ToString("N") + "@example.com";
+        Register(email, "segreta");
+        return new[] { email, "segreta", PlayerPrefs.GetString("session") };
+    }
+
+    [Fact]
+    public void LaunchGoesToTheMenuWithoutSessionAndShowsThePrizeWithOne() {
+        Begin(0);
+        Until(() => Application.loadedLevel == 2);
+        string[] p = NewPlayer();
+        Begin(0, ("session", p[2]));
+        Until(() => Driver.Show().Contains("button: Salta"));
+        Assert.Equal(1, Application.loadedLevel);
+        Assert.Contains("texture:", Driver.Show());
+        Printed(() => Driver.Press("Scarica App"), "OpenURL: http://www.jalvonex.it/premio/");
+        Driver.Press("Salta");
+        Until(() => Application.loadedLevel == 2);
+    }
+
+    [Fact]
+    public void TheMenuLogsInWithStoredCredentialsElseCountsLaunchesAndAsksToRegisterAfterFive() {
+        string[] p = NewPlayer();
+        Begin(2, ("email", p[0]), ("password", p[1]));
+        Assert.Equal(p[2], PlayerPrefs.GetString("session"));
+        Begin(2, ("numeroAvvio", 4));
+        Assert.Equal(5, PlayerPrefs.GetInt("numeroAvvio"));
+        Driver.Wait(0.5f);
+        Assert.Equal(2, Application.loadedLevel);
+        Begin(2, ("numeroAvvio", 5));
+        Until(() => Application.loadedLevel == 6);
+    }
+
+    [Fact]
+    public void EachMenuButtonOpensItsSceneOrPopupOrLinkAndBackReturns() {
+        foreach ((string button, int scena) in new[] { ("Gioca", 3), ("Classifica", 4), ("TrofeiStelle", 5), ("Registrati", 6) }) {
+            Begin(2);
+            Click(button);
+            Until(() => Application.loadedLevel == scena);
+        }
+        Assert.Equal(1, PlayerPrefs.GetInt("RegChiamata"));
+        Click("Indietro");
+        Until(() => Application.loadedLevel == 2);
+        Click("Ixvanor");
+        Driver.Wait(1f);
+        Assert.True(Find("popupLogin").activeSelf);
+        Click("IndietroLogin");
+        Driver.Wait(1f);
+        Assert.Null(Find("popupLogin"));
+        Click("Ixvanor", "Accedi");
+        Until(() => Application.loadedLevel == 6);
+        Begin(2);
+        Assert.Contains("OpenURL: http://www.jalvonex.it/", Printed(() => Click("Sito"), "OpenURL"));
+        Click("Chiudi");
+        Assert.True(Driver.QuitRequested);
+    }
+
+    [Fact]
+    public void MusicPlaysAndTheAudioAndOptionButtonsSwitchAndAreKeptForTheNextLaunch() {
+        Begin(2);
+        Assert.True(Find("musica").GetComponent<AudioSource>().isPlaying);
+        Click("Musica", "Effetti", "Inserimento");
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { PlayerPrefs.GetInt("Musica"), PlayerPrefs.GetInt("Effetti"), PlayerPrefs.GetInt("richiediInserimento") });
+        string prefs = PlayerPrefs.FilePath;
+        Driver.Reset();
+        PlayerPrefs.FilePath = prefs;
+        Driver.Load(2);
+        Driver.Frame();
+        string show = Driver.Show();
+        foreach (string riga in new[] { "Musica/logo: MusicaOff", "Musica/luce: luceRossa", "Effetti/logo: EffettiOff", "Inserimento: inserimentoChiedi" })
+            Assert.Contains(riga, show);
+        Assert.Equal(0f, Find("musica").GetComponent<AudioSource>().volume);
+        Click("Musica");
+        Assert.Equal(1f, Find("musica").GetComponent<AudioSource>().volume);
+        Assert.Contains("Musica/logo: MusicaOn", Driver.Show());
+    }
+
+    [Fact]
+    public void TheMenuStarFollowsGamesAndWinsAndAPopupTellsAChangeUntilClicked() {
+        Begin(2, ("email", "a@example.com"), ("giocate", 20), ("vinte", 15));
+        Driver.Wait(0.5f);
+        string show = Driver.Show();
+        Assert.Contains("StellaMenu: stellaOro", show);
+        Assert.Contains("PopupAvanzamento(Clone)/stella: stellaOro", show);
+        Assert.Contains("PopupAvanzamento(Clone)/messaggio: avanzamento", show);
+        Assert.Equal(3, PlayerPrefs.GetInt("stella"));
+        Click("PopupAvanzamento(Clone)");
+        Assert.Null(Find("PopupAvanzamento(Clone)"));
+    }
+
+    [Fact]
+    public void OpeningTheLeaderboardSendsItsAnalyticsEvent() {
+        Begin(2);
+        Printed(() => Click("Classifica"), "analytics: page=Burraco category=Azioni action=Classifica label=Vedi");
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Harness;
+
+public class ProfileTests {
+
+    // The sign-in stand-in's account as a new one, not yet registered.
+    static string NewFacebookAccount() {
+        FB.Profile["id"] = DateTime.Now.Ticks.ToString();
+        return FB.Profile["email"] = "fb" + FB.Profile["id"] + "@example.com";
+    }
+
+    static bool Active(string name) {
+        GameObject go = Find(name);
+        return go != null && go.activeInHierarchy;
+    }
+
+    static void Fill(string first, params string[] texts) {
+        Click(first);
+        foreach (string t in texts) {
+            if (t != texts[0]) Driver.Key("tab");
+            Driver.Type(t);
+        }
+    }
+
+    [Fact]
+    public void TheLeaderboardShowsTheServersRowsAndYoursInBoldElseAnErrorWithItsButtonToTheMenu() {
+        MenuTests.NewPlayer();
+        int id = PlayerPrefs.GetInt("id_utente");
+        Begin(4, ("id_utente", id));
+        Until(() => !Driver.Show().Contains("window: "));
+        UtenteClassifica[] righe = UnityEngine.Object.FindObjectsOfType<UtenteClassifica>();
+        Assert.Contains(righe, r => r.Posizione.text == "1");
+        UtenteClassifica mia = righe.Single(r => r.User.fontSize == 125);
+        Assert.Equal(FontStyle.Bold, mia.User.fontStyle);
+        Assert.Equal("Anna", mia.User.text);
+        Assert.NotEqual("", mia.Posizione.text);
+        ServerDown();
+        Begin(4);
+        Until(() => Driver.Show().Contains("label: Impossibile stabilire \\nuna connessione"));
+        Driver.Press("Menù Iniziale");
+        Until(() => Application.loadedLevel == 2);
+    }
+
+    [Fact]
+    public void SharingTheAppPostsItsLinkGivesExperienceAndShowsAMessageAClickHides() {
+        NewFacebookAccount();
+        Begin(2);
+        int posts = FB.Posts.Count;
+        Click("CondividiApp");
+        Until(() => Active("condivisoOk"));
+        Assert.Equal(posts + 1, FB.Posts.Count);
+        Assert.Equal("me/feed", FB.Posts.Last().query);
+        Assert.Equal(1000 + 100, PlayerPrefs.GetInt("esperienza"));
+        Click("condivisoOk");
+        Assert.False(Active("condivisoOk"));
+    }
+
+    [Fact]
+    public void TrophiesCountTheExperienceUpShowTheirProgressAndOpenAndCloseTheirBox() {
+        Begin(5, ("esperienza", 750), ("trofeo_0", 40), ("trofeo_1", 100));
+        Driver.Wait(1.5f);
+        Assert.Equal("750", Find("punti").GetComponent<TextMesh>().text);
+        Assert.Contains("Impresa/sprite: trofeo1", Driver.Show());
+        Click("Impresa");
+        Driver.Wait(1f);
+        string show = Driver.Show();
+        foreach (string riga in new[] { "nome: \"IMPRESA DI PULIZIE\"", "descrizione1: \"Fai quattro burraco puliti in una\"", "descrizione2: \"sola partita\"", "stato: \"Completato\"", "percentuale: \"100%\"" })
+            Assert.Contains("BoxInfoTrofeo/" + riga, show);
+        Click("Campione");
+        Driver.Wait(1f);
+        Assert.Contains("BoxInfoTrofeo/percentuale: \"40%\"", Driver.Show());
+        Click("ChiudiTrofeo");
+        Driver.Wait(1f);
+        Assert.DoesNotContain("BoxInfoTrofeo/stato", Driver.Show());
+        Driver.Key("escape");
+        Until(() => Application.loadedLevel == 2);
+    }
+
+    [Fact]
+    public void StarsAreBoughtWithEnoughExperienceNotWithUnpaidMoneyThenAppliedAndOpened() {
+        MenuTests.NewPlayer();
+        Begin(5, ("id_utente", PlayerPrefs.GetInt("id_utente")), ("esperienza", 600));
+        Click("Stella10");
+        Driver.Wait(1f);
+        Assert.Contains("BoxAcquistoStella/Esperienza: bottone3000no", Driver.Show());
+        Click("Esperienza", "Euro", "Mezzo");
+        Assert.Equal("", PlayerPrefs.GetString("stelle_comprate"));
+        Click("Stella0");
+        Driver.Wait(1f);
+        Click("Esperienza");
+        Assert.Equal("0", PlayerPrefs.GetString("stelle_comprate"));
+        Assert.Equal(100, PlayerPrefs.GetInt("esperienza"));
+        Assert.Contains("Stella0/azione: cambia", Driver.Show());
+        Click("Stella0");
+        Assert.Equal(0, PlayerPrefs.GetInt("stella_applicata"));
+        Assert.Contains("Stella0/azione: attivo", Driver.Show());
+        Click("Stella0");
+        Driver.Wait(1f);
+        Assert.True(Active("BoxInfoAttivo"));
+    }
+
+    [Fact]
+    public void TheFormsMarkWrongFieldsRegisterWithFiveHundredExperienceAndLogIn() {
+        string email = Guid.NewGuid().ToString("N") + "@example.com";
+        Begin(6);
+        Click("Registrami");
+        Assert.Contains("Registrazione/Nome: textInputErrore", Driver.Show());
+        Fill("Nome", "Anna", "Verdi", "5", "1", "1990", email, "segreta", "segreta");
+        Click("Registrami");
+        Until(() => Active("alertOkRegistrazione"));
+        Assert.Equal(500, PlayerPrefs.GetInt("esperienza"));
+        Begin(6);
+        Fill("Accesso/Email", email, "sbagliata");
+        Click("Login");
+        Until(() => Active("alertNoLogin"));
+        Begin(6);
+        Fill("Accesso/Email", email, "segreta");
+        Click("Login");
+        Until(() => Active("alertOkLogin"));
+        Assert.Equal("Benvenuto " + email.Split('@')[0], Find("testoLogin").GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void FacebookRegistersTheAccountTheFirstTimeWithAThousandExperienceThenLogsIn() {
+        string email = NewFacebookAccount();
+        Begin(6);
+        Click("Facebook");
+        Until(() => Active("alertOkRegistrazione"));
+        Assert.Equal(1000, PlayerPrefs.GetInt("esperienza"));
+        Begin(6);
+        Click("Facebook");
+        Until(() => Active("alertOkLogin"));
+        Assert.Equal(email, PlayerPrefs.GetString("email"));
+        Assert.Equal(1000, PlayerPrefs.GetInt("esperienza"));
+    }
+}
