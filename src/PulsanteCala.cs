@@ -130,7 +130,7 @@ public class PulsanteCala : Pulsante {
 		// These three cases refuse a lay that would leave the player without enough cards to go
 		// on, depending on whether the team has its pozzetto, a burraco, and whether it has
 		// already drawn.
-		if( game.squadre[0].pozzetto && !game.squadre[0].burraco && game.squadre[0].giocatori[0].NumeroCarte() == Carta.carteSelezionate.Count && game.pescato )
+		if( game.squadre[0].pozzetto && game.squadre[0].giocatori[0].NumeroCarte() == Carta.carteSelezionate.Count && game.pescato )
 		{
 			Debug.Log("primo false");
 			return false;

@@ -23,7 +23,7 @@ public class PulsanteRegistrami : Pulsante{
 			var currentAge = (CurrentAge + spun).Year - 1;
 			
 			// A flag of false marks an invalid date: ages up to 14 or an unreadable date.
-			if (currentAge <= 140)
+			if (currentAge <= 14)
 				err = false;
 		} else
 			err = false;

@@ -7,14 +7,16 @@ using static Harness;
 public class MenuTests {
 
     // What the program prints (opened links, analytics hits) while act runs and until it holds text.
-    public static string Printed(Action act, string text) {
+    static string Printed(Action act, string text) {
         TextWriter was = Console.Out;
         StringWriter sw = new StringWriter();
-        Console.SetOut(sw);
+        TextWriter w = TextWriter.Synchronized(sw);
+        Func<string> printed = () => { lock (w) return sw.ToString(); };
+        Console.SetOut(w);
         try {
             act();
-            Until(() => sw.ToString().Contains(text));
-            return sw.ToString();
+            Until(() => printed().Contains(text));
+            return printed();
         } finally {
             Console.SetOut(was);
         }
@@ -93,6 +95,7 @@ public class MenuTests {
         foreach (string riga in new[] { "Musica/logo: MusicaOff", "Musica/luce: luceRossa", "Effetti/logo: EffettiOff", "Inserimento: inserimentoChiedi" })
             Assert.Contains(riga, show);
         Assert.Equal(0f, Find("musica").GetComponent<AudioSource>().volume);
+        Assert.Equal(0f, Find("click").GetComponent<AudioSource>().volume);
         Click("Musica");
         Assert.Equal(1f, Find("musica").GetComponent<AudioSource>().volume);
         Assert.Contains("Musica/logo: MusicaOn", Driver.Show());

@@ -12,16 +12,17 @@ public class ProfileTests {
         return FB.Profile["email"] = "fb" + FB.Profile["id"] + "@example.com";
     }
 
+    // Shown: Find sees active objects only.
     static bool Active(string name) {
-        GameObject go = Find(name);
-        return go != null && go.activeInHierarchy;
+        return Find(name) != null;
     }
 
+    // Clicks the first field and types each text, tab moving to the next field.
     static void Fill(string first, params string[] texts) {
         Click(first);
-        foreach (string t in texts) {
-            if (t != texts[0]) Driver.Key("tab");
-            Driver.Type(t);
+        for (int i = 0; i < texts.Length; i++) {
+            if (i > 0) Driver.Key("tab");
+            Driver.Type(texts[i]);
         }
     }
 
@@ -86,10 +87,13 @@ public class ProfileTests {
         Click("Stella10");
         Driver.Wait(1f);
         Assert.Contains("BoxAcquistoStella/Esperienza: bottone3000no", Driver.Show());
-        Click("Esperienza", "Euro", "Mezzo");
-        Assert.Equal("", PlayerPrefs.GetString("stelle_comprate"));
+        Click("Esperienza");
         Click("Stella0");
         Driver.Wait(1f);
+        Assert.Contains("BoxAcquistoStella/Mezzo: bottone100M", Driver.Show());
+        Click("Euro", "Mezzo");
+        Assert.Equal(UnibillError.PurchaseNotPaid, Unibiller.Errors.Single());
+        Assert.Equal("", PlayerPrefs.GetString("stelle_comprate"));
         Click("Esperienza");
         Assert.Equal("0", PlayerPrefs.GetString("stelle_comprate"));
         Assert.Equal(100, PlayerPrefs.GetInt("esperienza"));
@@ -109,6 +113,7 @@ public class ProfileTests {
         Click("Registrami");
         Assert.Contains("Registrazione/Nome: textInputErrore", Driver.Show());
         Fill("Nome", "Anna", "Verdi", "5", "1", "1990", email, "segreta", "segreta");
+        Assert.Contains("Registrazione/Email/testo: \"" + email + "\"", Driver.Show());
         Click("Registrami");
         Until(() => Active("alertOkRegistrazione"));
         Assert.Equal(500, PlayerPrefs.GetInt("esperienza"));
