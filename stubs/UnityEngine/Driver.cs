@@ -136,8 +136,11 @@ public static class Driver {
             if (!go.activeInHierarchy || !Seen(go)) continue;
             SpriteRenderer r = go.GetComponent<SpriteRenderer>();
             TextMesh t = go.GetComponent<TextMesh>();
-            if (r != null && r.enabled && r.sprite != null) lines.Add(Engine.Path(go) + ": " + r.sprite.name);
-            if (t != null && !string.IsNullOrEmpty(t.text)) lines.Add(Engine.Path(go) + ": \"" + t.text.Replace("\n", "\\n") + "\"");
+            // Where it stands on the screen, so that an order (a sorted hand) can be read.
+            Vector3 p = go.transform.position;
+            string at = string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", p.x, p.y);
+            if (r != null && r.enabled && r.sprite != null) lines.Add(Engine.Path(go) + ": " + r.sprite.name + at);
+            if (t != null && !string.IsNullOrEmpty(t.text)) lines.Add(Engine.Path(go) + ": \"" + t.text.Replace("\n", "\\n") + "\"" + at);
         }
         return string.Join("\n", lines);
     }
