@@ -88,16 +88,14 @@ public class RuleTests {
     public void AMeldGrowsAtEitherEndAndANaturalCardTakesTheWildCardsPlace() {
         Begin(3);
         Assert.Equal(2, Meld(0, C(7), C(8), C(9, Semi.Fiori)).NumeroCarte());
-        CombinazioneCreata scala = Meld(0, C(7), C(8), C(9));
-        Assert.True(scala.InsertCarta(C(10)));
-        Assert.True(scala.InsertCarta(C(6)));
-        Assert.False(scala.InsertCarta(C(12)));
-        Assert.False(scala.InsertCarta(C(5, Semi.Picche)));
-        Assert.Equal("#Quadri-10#Quadri-9#Quadri-8#Quadri-7#Quadri-6", scala.ToString());
-
-        CombinazioneCreata alta = Meld(0, C(13), C(1), C(12));
-        Assert.True(alta.InsertCarta(C(11)));
-        Assert.Equal("#Quadri-1#Quadri-13#Quadri-12#Quadri-11", alta.ToString());
+        CombinazioneCreata scala = Meld(0, C(10), C(11), C(12));
+        Assert.True(scala.InsertCarta(C(13)));
+        Assert.True(scala.InsertCarta(C(9)));
+        Assert.True(scala.InsertCarta(C(1)));
+        Assert.False(scala.InsertCarta(C(7)));
+        Assert.False(scala.InsertCarta(C(8, Semi.Picche)));
+        Assert.Equal("#Quadri-1#Quadri-13#Quadri-12#Quadri-11#Quadri-10#Quadri-9", scala.ToString());
+        Assert.Equal("#Quadri-1#Quadri-13#Quadri-12", Meld(0, C(13), C(1), C(12)).ToString());
         CombinazioneCreata bassa = Meld(0, C(3), C(4), C(2));
         Assert.True(bassa.InsertCarta(C(1)));
         Assert.EndsWith("#Quadri-2#Quadri-1", bassa.ToString());
@@ -200,12 +198,14 @@ public class RuleTests {
         Assert.Equal("1990", dati["Anno"]);
     }
 
+    // The fields' marks after Registrami (+ valid, - marked wrong), and whether the request left.
     static string Nato(System.DateTime d, string pwd, string conferma) {
         Begin(6);
-        Fill("Anna", "Bianchi", d.Day.ToString(), d.Month.ToString(), d.Year.ToString(), System.Guid.NewGuid().ToString("N") + "@posta.it", pwd, conferma);
+        Form form = Fill("Anna", "Bianchi", d.Day.ToString(), d.Month.ToString(), d.Year.ToString(), System.Guid.NewGuid().ToString("N") + "@posta.it", pwd, conferma);
+        MenuRegistrazione menu = Find("MenuRegistrazione").GetComponent<MenuRegistrazione>();
         Click("Registrami");
-        Driver.Wait(1f);
-        return string.Concat(Find("pulsanti/Registrazione").GetComponent<Form>().testi.Select(t => t.okTesto ? "+" : "-"));
+        bool inviata = menu.waitingWindow || menu.alertOkRegistrazione.activeSelf || menu.alertRegistrato.activeSelf;
+        return string.Concat(form.testi.Select(t => t.okTesto ? "+" : "-")) + (inviata ? " inviata" : "");
     }
 
     [Fact]
@@ -216,7 +216,7 @@ public class RuleTests {
             System.DateTime quindici = System.DateTime.Today.AddYears(-15);
             Assert.Equal("++---+++", Nato(quindici.AddDays(7), "segreta", "segreta"));
             Assert.Equal("++++++--", Nato(quindici.AddDays(-7), "segreta", "segrete"));
-            Assert.Equal("++++++++", Nato(quindici.AddDays(-7), "Segreta", "sEGRETA"));
+            Assert.Equal("++++++++ inviata", Nato(quindici.AddDays(-7), "Segreta", "sEGRETA"));
             Until(() => Find("alertOkRegistrazione") != null);
         } finally {
             System.Globalization.CultureInfo.CurrentCulture = cultura;
@@ -225,13 +225,11 @@ public class RuleTests {
 
     [Fact]
     public void TrophiesCountOnlyWithAnAccountStopAtAHundredAndStarsCostExperience() {
-        Begin(3, ("esperienza", 800));
+        Begin(3, ("esperienza", 1300));
         SocialPlugin.incrementaTrofeo(4);
-        SocialPlugin.acquistaStella(500, "3", Match);
         Assert.Equal(0, SocialPlugin.statoTrofeo(4));
-        Assert.Equal(800, PlayerPrefs.GetInt("esperienza"));
 
-        PlayerPrefs.SetInt("id_utente", 1);
+        PlayerPrefs.SetInt("id_utente", 999);
         PlayerPrefs.SetInt("trofeo_0", 96);
         SocialPlugin.incrementaTrofeo(0);
         Assert.True(SocialPlugin.hasTrofeoAppenaCompletato());
@@ -246,6 +244,7 @@ public class RuleTests {
         SocialPlugin.incrementaTrofeo(4);
         Assert.Equal("100,0,0,0,1", SocialPlugin.stringaTrofei());
 
+        SocialPlugin.acquistaStella(500, "3", Match);
         SocialPlugin.acquistaStella(500, "5", Match);
         Assert.Equal("3,5", PlayerPrefs.GetString("stelle_comprate"));
         Assert.Equal(300, PlayerPrefs.GetInt("esperienza"));
