@@ -718,7 +718,7 @@ public class PulsanteCala : Pulsante {
 		
 		// Controlla l'ordine prima per la pinella e poi per il jolly
 		else if( carte[0].numero == carte[1].numero + 1 &&
-		    	 carte[0].seme == carte[1].seme )
+		    	 carte[0].seme == carte[1].seme && (carte[2].numero == 2 || carte[2].numero == 14) )
 		{
 			if( carte[2].numero == 2 || carte[2].numero == 14)
 			{

@@ -55,6 +55,7 @@ public class RuleTests {
         Assert.False(Cala(C(7), C(8), C(9, Semi.Fiori)));
         Assert.True(Cala(C(9), C(2, Semi.Fiori), C(7)));
         Assert.True(Cala(C(1), C(12), C(13), C(11)));
+        Assert.True(Cala(C(1), C(12), C(13)));
         Assert.True(Cala(C(3), C(1), C(2)));
         Assert.True(Cala(C(7), C(8), C(9), C(10)));
         Assert.False(Cala(C(7), C(8), C(9), C(5)));
