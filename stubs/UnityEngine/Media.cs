@@ -121,20 +121,9 @@ public sealed class Texture2D : Texture {
         s.Write(new byte[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc });
     }
 
-    // The size of a PNG or JPEG image; other data gives the engine's 8x8 stand-in texture.
+    // Nothing reads a downloaded image's pixels or size: it is a blank texture named after its file.
     internal static Texture2D From(byte[] b, string name) {
-        int w = 8, h = 8;
-        if (b.Length > 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G') {
-            w = b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19];
-            h = b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23];
-        } else if (b.Length > 4 && b[0] == 0xFF && b[1] == 0xD8)
-            for (int i = 2; i + 9 < b.Length && b[i] == 0xFF; i += 2 + (b[i + 2] << 8 | b[i + 3]))
-                if (b[i + 1] >= 0xC0 && b[i + 1] <= 0xC3) {
-                    h = b[i + 5] << 8 | b[i + 6];
-                    w = b[i + 7] << 8 | b[i + 8];
-                    break;
-                }
-        return new Texture2D(w, h) { name = name };
+        return new Texture2D(8, 8) { name = name };
     }
 }
 
