@@ -27,6 +27,6 @@ public class CameraMenu : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
         AudioSource audio = istanza.GetComponent<AudioSource>();
         // Musica is read as an int, and AudioSource volume is clamped to 0..1.
-        audio.volume = PlayerPrefs.GetInt("Musica");
+        audio.volume = PlayerPrefs.GetInt("Musica", 1);
     }
 }

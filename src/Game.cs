@@ -86,7 +86,7 @@ public class Game : MonoBehaviour
         // swallowed and the music volume is left as it is.
         try { 
             GameObject musica = GameObject.FindGameObjectWithTag("MusicaMenu");
-            musica.GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("Musica") * 0.1f;
+            musica.GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("Musica", 1) * 0.1f;
         }catch (UnityException e)
         {
 
@@ -101,7 +101,7 @@ public class Game : MonoBehaviour
         {
             // The stored setting is applied as-is, whereas music above is scaled by 0.1; a value
             // above 1 has the same effect as 1, because AudioSource clamps volume to 0..1.
-            suoni[i].volume = PlayerPrefs.GetInt("Effetti");
+            suoni[i].volume = PlayerPrefs.GetInt("Effetti", 1);
         }
 
         SuonoCartaTavolo = suoni[0];

@@ -7,7 +7,7 @@ public abstract class Pulsante : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		audio = Camera.main.transform.FindChild("click").GetComponent<AudioSource>();
-		audio.volume = PlayerPrefs.GetInt("Effetti");
+		audio.volume = PlayerPrefs.GetInt("Effetti", 1);
 	}
 
 	void OnMouseDown() {

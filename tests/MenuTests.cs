@@ -84,6 +84,9 @@ public class MenuTests {
     public void MusicPlaysAndTheAudioAndOptionButtonsSwitchAndAreKeptForTheNextLaunch() {
         Begin(2);
         Assert.True(Find("musica").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(new[] { 1f, 1f }, new[] { Find("musica").GetComponent<AudioSource>().volume, Find("click").GetComponent<AudioSource>().volume });
+        Assert.Contains("Musica/logo: MusicaOn", Driver.Show());
+        Assert.Contains("Effetti/logo: EffettiOn", Driver.Show());
         Click("Musica", "Effetti", "Inserimento");
         Assert.Equal(new[] { 0, 0, 0 }, new[] { PlayerPrefs.GetInt("Musica"), PlayerPrefs.GetInt("Effetti"), PlayerPrefs.GetInt("richiediInserimento") });
         string prefs = PlayerPrefs.FilePath;
