@@ -265,15 +265,8 @@ public class CombinazioneCreata : Combinazione {
 		}
 		
 		if (this.mostraRichiesta) {
-			mostraRichiesta = false;
-			team.giocatori[0].Turno(true);
-			Carta c = carte[carte.Count - 1];
-			if(c.numero == 2) {
-				posizionePinella = carte.Count - 1;
-			}else if(c.numero == 14) {
-				posizioneJolly = carte.Count - 1;
-			}
-			InviaCarta(carte[carte.Count-1]);
+			GUI.skin = game.skinAllert;
+			GUI.Window(0, RisoluzioneGui.alert.finestra, DoPosWindow ,string.Empty);
 		}
 	}
 }

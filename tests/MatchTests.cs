@@ -119,6 +119,16 @@ public class MatchTests {
         Driver.Drag("3F", "Squadra1/Combinazione(Clone)");
         Until(() => Match.squadre[0].combinazioni[0].NumeroCarte() == 4);
         Assert.Equal(7, Hand.NumeroCarte());
+        // A wild card on the run asks where it goes; Sopra puts it above 9Q and sends that place.
+        Click("Mazzo", "7Q", "8Q", "9Q", "Cala");
+        Until(() => Match.squadre[0].combinazioni.Count == 2 && Dealt());
+        Driver.Wait(1.5f);
+        Driver.Drag("2P", "8Q");
+        Assert.Contains("button: Lascia Sotto", Driver.Show());
+        MenuTests.Printed(() => Driver.Press("Sopra"), "tcp< AC#2#2#1#0#0#1");
+        Driver.Wait(1.5f);
+        Carta[] run = Match.squadre[0].combinazioni[1].GetComponentsInChildren<Carta>();
+        Assert.True(run.Single(c => c.numero == 2).transform.position.y > run.Single(c => c.numero == 9).transform.position.y);
         Assert.False(Match.partitaTerminata.activeSelf);
     }
 

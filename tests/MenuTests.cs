@@ -7,7 +7,7 @@ using static Harness;
 public class MenuTests {
 
     // What the program prints (opened links, analytics hits) while act runs and until it holds text.
-    static string Printed(Action act, string text) {
+    internal static string Printed(Action act, string text) {
         TextWriter was = Console.Out;
         StringWriter sw = new StringWriter();
         TextWriter w = TextWriter.Synchronized(sw);
