@@ -20,6 +20,14 @@ public class GiocatoreAttivo : Giocatore {
 		return true;
 	}
 
+	public override Carta GetCarta(Carta carta) {
+		Carta tolta = base.GetCarta(carta);
+		// The cards left close the gap.
+		if (tolta != null)
+			riposiziona();
+		return tolta;
+	}
+
 	public override Vector3 PosizioneCarta(Carta carta) {
 		int i = carte.IndexOf(carta);
 		int riga = i / cartePerRiga;
@@ -35,7 +43,7 @@ public class GiocatoreAttivo : Giocatore {
 
 	void Sposta(Carta c) {
 		// A card still flying in from a deal keeps its tween, whose end hands on the deal.
-		if (c.animazione != null && iTween.Count(c.gameObject) > 0)
+		if (c.animazione != null && c.animazione.ContainsKey("oncomplete") && iTween.Count(c.gameObject) > 0)
 			return;
 		Vector3 pos = PosizioneCarta(c);
 		if (c.isSelezionata)

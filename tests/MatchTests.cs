@@ -98,6 +98,7 @@ public class MatchTests {
         Click("Annulla");
         Assert.Equal(8, Hand.NumeroCarte());
         Driver.Wait(1.5f);
+        foreach (Carta c in Cards()) Assert.Equal(Hand.PosizioneCarta(c).x, c.transform.position.x, 2);
         Driver.Drag("7Q", "NuovaCombinazione");
         Driver.Drag("8Q", "NuovaCombinazione");
         Driver.Drag("9Q", "NuovaCombinazione");
