@@ -41,7 +41,8 @@ public static class GameScene {
         game.squadre[0] = Team("Squadra1", game, -11f, 5f);
         game.squadre[1] = Team("Squadra2", game, 1.5f, 5f);
         GiocatoreAttivo attivo = Seat<GiocatoreAttivo>("Tu", game.squadre[0], 0, 0f, -5f);
-        Seat<Giocatore>("Compagno", game.squadre[0], 1, 0f, 5.8f);
+        // The partner's popup opens below its seat, so that all its lines are in view.
+        Seat<Giocatore>("Compagno", game.squadre[0], 1, 0f, 5.8f).popup.transform.localPosition = new Vector3(0f, -1.5f, -4f);
         Seat<Giocatore>("Sinistra", game.squadre[1], 0, -11.5f, -1f);
         Seat<Giocatore>("Destra", game.squadre[1], 1, 11.5f, -1f);
 

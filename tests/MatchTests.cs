@@ -46,7 +46,7 @@ public class MatchTests {
         Until(() => Driver.Show().Contains("label: Cerco altri giocatori..."));
         Until(() => Hand.NumeroCarte() == 11 && Match.squadre[1].giocatori[1].NumeroCarte() >= 11);
         Assert.Equal(1, PlayerPrefs.GetInt("spiegazioni"));
-        Assert.Equal(new[] { "Anna", "Carla", "Tu" }, new[] { Match.squadre[1].giocatori[1].nome, Match.squadre[0].giocatori[1].nome, Hand.nome });
+        Assert.Equal(new[] { "Anna", "anonimo", "Tu" }, new[] { Match.squadre[1].giocatori[1].nome, Match.squadre[0].giocatori[1].nome, Hand.nome });
         Until(() => Match.turnoGiocatore);
         Assert.Contains("Tu/turno: turno", Driver.Show());
     }
@@ -64,6 +64,12 @@ public class MatchTests {
         Driver.Wait(1f);
         Assert.False(Match.squadre[1].giocatori[1].popup.aperto);
         Assert.DoesNotContain("Destra/popup/Nome", Driver.Show());
+        // The partner has no account: its popup, in view, says so and shows no figures.
+        Click("Compagno");
+        Driver.Wait(1f);
+        show = Driver.Show();
+        Assert.Contains("Compagno/popup/NonRegistrato: \"Giocatore non registrato\"", show);
+        Assert.DoesNotContain("Compagno/popup/Giocate", show);
     }
 
     [Fact]
@@ -219,7 +225,7 @@ public class MatchTests {
         string show = Driver.Show();
         foreach (string riga in new[] { "Squadra1/Totale", "Squadra2/Totale", "Squadra1/VictoryPoint", "Squadra2/Giocatori" })
             Assert.Contains("FinestraPunteggio/" + riga + ": ", show);
-        Assert.Contains("Squadra1/Giocatori: \"Tu - Carla\"", show);
+        Assert.Contains("Squadra1/Giocatori: \"Tu - anonimo\"", show);
         Click("Continua");
         Until(() => Application.loadedLevel == 2 || Application.loadedLevel == 5);
     }

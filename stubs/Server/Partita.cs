@@ -10,7 +10,7 @@ using System.Threading;
 using Carta = (int n, int s);
 
 class Partita {
-    static readonly string[] nomi = { "Anna", "Bruno", "Carla" };
+    static readonly string[] nomi = { "Anna", "Bruno" };
 
     TcpClient client;
     StreamWriter output;
@@ -127,6 +127,9 @@ class Partita {
         for (int g = 0, b = 0; g < 4; g++) {
             if (g == seat) {
                 ap += "#" + string.Join("#", login, 1, 6);
+            } else if (b == 2) {
+                // The third seat has no account: the values Game sends when nothing is stored.
+                ap += "#anonimo#-1#0#0#-1#00/00/0000";
             } else {
                 ap += "#" + nomi[b] + "#" + (30 + 45 * b) + "#" + (12 + 20 * b) + "#" + (150 + 210 * b) + "#" + (b - 1) + "#0" + (b + 1) + "/0" + (3 * b + 2) + "/201" + (3 + b);
                 b++;
