@@ -21,7 +21,9 @@ public class Login {
         string email = PlayerPrefs.GetString("email");
         string pwd = PlayerPrefs.GetString("password");
 
-        WWW dati = new WWW(sito+"/Login.php?email=" + WWW.EscapeURL(email) + "&password=" + WWW.EscapeURL(pwd));
+        WWWForm datiLogin = new WWWForm();
+        datiLogin.AddField("password", pwd);
+        WWW dati = new WWW(sito+"/Login.php?email=" + WWW.EscapeURL(email), datiLogin);
 
         while (!dati.isDone)
         { }

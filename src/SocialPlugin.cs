@@ -370,11 +370,12 @@ public class SocialPlugin
 		
 		string urlConnessione = IXVANOR_URL + "Iscrizione.php?cognome=" + WWW.EscapeURL(cognome) + "&data_nascita=" + WWW.EscapeURL(data_nascita) + 
 			"&email=" + WWW.EscapeURL(email) + "&nome=" + WWW.EscapeURL(nome) + 
-			"&password=" + WWW.EscapeURL(password) + "&sesso=" + sesso;
+			"&sesso=" + sesso;
 		
 		WWWForm postData = new WWWForm();
 		postData.AddField("json", usrJson);
 		postData.AddField("social", social);
+		postData.AddField("password", password);
 		WWW comunicazione = new WWW(urlConnessione, postData);
 		
 		yield return comunicazione;
@@ -445,9 +446,11 @@ public class SocialPlugin
 	/// </param>
 	private static IEnumerator Login(string email, string password, delegatoSocial ok, delegatoSocial error){
 		Debug.Log("Sono entrato nel login");
-		string urlConnessione = IXVANOR_URL + "Ajax/Burraco/Login.php?email=" + WWW.EscapeURL(email) + "&password=" + WWW.EscapeURL(password);
-		
-		WWW comunicazione = new WWW(urlConnessione);
+		string urlConnessione = IXVANOR_URL + "Ajax/Burraco/Login.php?email=" + WWW.EscapeURL(email);
+		// la password va nel corpo della POST, non nell'indirizzo
+		WWWForm postData = new WWWForm();
+		postData.AddField("password", password);
+		WWW comunicazione = new WWW(urlConnessione, postData);
 		
 		yield return comunicazione;
 		

@@ -62,6 +62,7 @@ static class Web {
         string path = q < 0 ? url : url.Substring(0, q);
         Dictionary<string, string> campi = new Dictionary<string, string>();
         if (q >= 0) Form(url.Substring(q + 1), campi);
+        campi.Remove("password"); // read from the POST body only, never from the address
         intestazioni.TryGetValue("Content-Type", out v);
         v = v ?? "";
         if (v.StartsWith("application/x-www-form-urlencoded")) Form(corpo, campi);
