@@ -382,7 +382,7 @@ public class SocialPlugin
 		
 		JSONObject info = JSONObject.Parse(comunicazione.text);
 		
-		if(info.GetBoolean("status")){
+		if(info != null && info.GetBoolean("status")){
 			// registrato con successo
 			PlayerPrefs.SetInt("id_utente",(int)info.GetNumber("id"));
 			PlayerPrefs.SetString("email", info.GetString("email"));
@@ -456,7 +456,7 @@ public class SocialPlugin
 		
 		JSONObject info = JSONObject.Parse(comunicazione.text);
 		PlayerPrefs.DeleteKey("session");
-		if(info.GetBoolean("status")){
+		if(info != null && info.GetBoolean("status")){
 			int giocate = (int) info.GetNumber("giocate");
 			int vinte = (int)info.GetNumber("vinte");
 			// era stata eseguita la registrazione, login riuscito

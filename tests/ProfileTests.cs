@@ -126,6 +126,15 @@ public class ProfileTests {
         Click("Login");
         Until(() => Active("alertOkLogin"));
         Assert.Equal("Benvenuto " + email.Split('@')[0], Find("testoLogin").GetComponent<TextMesh>().text);
+        // No server: each form ends on its alert, not on the waiting window.
+        ServerDown();
+        Begin(6);
+        Fill("Accesso/Email", email, "segreta");
+        Click("Login");
+        Until(() => Active("alertNoLogin"));
+        Fill("Nome", "Anna", "Verdi", "5", "1", "1990", "n" + email, "segreta", "segreta");
+        Click("Registrami");
+        Until(() => Active("alertRegistrato"));
     }
 
     [Fact]
