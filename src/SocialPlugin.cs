@@ -44,7 +44,7 @@ public class SocialPlugin
     {
         if (FB.IsLoggedIn){
             Debug.Log("Inizializzazione completata e utente loggato");
-
+            FB.API("/me?", Facebook.HttpMethod.GET, MeCallback);
         }else{
             Debug.Log("Inizializzazione completata e utente non loggato");
             FB.Login(permessiFB, LoginCallback);
@@ -96,6 +96,13 @@ public class SocialPlugin
     private static void MeCallback(FBResult result)
     {
         Debug.Log(result.Text);
+        if (result.Error != null){
+            if(errorLoginFacebook != null)
+            {
+                errorLoginFacebook();
+            }
+            return;
+        }
         JSONObject usrInfo = JSONObject.Parse(result.Text);
 		// inizio!
 		context.StartCoroutine(LoginFacebook(usrInfo, okLoginFacebook, errorLoginFacebook,okRegistraFacebook,errorRegistraFacebook));
@@ -508,7 +515,8 @@ public class SocialPlugin
 			email = info.GetString("email").Replace("u0040", "@").Replace("\\", string.Empty);
 		}else{
 			data_nascita = "00-00-0000";
-			email = "burraco_test_user@player.example";
+			// un indirizzo per ogni utente, ricavato dal suo id
+			email = "burraco_test_user+" + info.GetString("id") + "@player.example";
 		}
 		string nome = info.GetString("first_name");
 		

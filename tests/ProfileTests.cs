@@ -149,5 +149,13 @@ public class ProfileTests {
         Until(() => Active("alertOkLogin"));
         Assert.Equal(email, PlayerPrefs.GetString("email"));
         Assert.Equal(1000, PlayerPrefs.GetInt("esperienza"));
+        // Two accounts that share no email register each its own.
+        for (int i = 0; i < 2; i++) {
+            NewFacebookAccount();
+            FB.Profile.Remove("email");
+            Begin(6);
+            Click("Facebook");
+            Until(() => Active("alertOkRegistrazione"));
+        }
     }
 }
