@@ -160,7 +160,7 @@ public class CombinazioneCreata : Combinazione {
 
 		//modifica del collider
 		BoxCollider collider = (BoxCollider)this.collider;
-		if (carte.Count > 3 && !restringi) {
+		if (carte.Count > 3 && !restringi && r) {
 			float y = collider.size.y + 0.54f;
 			float z = collider.size.z;
 			collider.size = new Vector3 (collider.size.x, y, z);
