@@ -332,7 +332,7 @@ public abstract class Combinazione : Dragable {
 					carte.Add(tmpCarta);
 				}
 				posizioneJolly = -1;
-				posizionePinella = 2;
+				posizionePinella = 1;
 				
 				seme = carte[0].seme;
 				return true;
