@@ -174,7 +174,7 @@ public abstract class Combinazione : Dragable {
 				// Checks whether the second card placed equals the top card. If so, the wild card
 				// is moved to the front and becomes the new top.
 				bool val = controlloPenultima();
-				if(carte[2].numero==2)
+				if(carte[val ? 0 : 2].numero==2)
 				{
 					if(!val)
 					{
