@@ -707,7 +707,7 @@ public abstract class Combinazione : Dragable {
 							carte.Insert(nextPos,carta);
 							incrementaPosizioneJollyPinellaNext();
 							
-							if(posizioneJolly!=-1)
+							if(carta.numero == 14)
 							{
 								posizioneJolly = nextPos;
 							}
