@@ -732,7 +732,7 @@ public abstract class Combinazione : Dragable {
 				{
 					if(carta.seme == prima.seme)
 					{
-						if(carta.numero == prima.numero+2 || (prima.numero == 12 && carta.numero == 1))
+						if((carta.numero == prima.numero+2 && carta.numero != 14) || (prima.numero == 12 && carta.numero == 1))
 						{
 							Carta tmpCarta = carte[carte.Count-1];
 							carte.Remove(tmpCarta);
