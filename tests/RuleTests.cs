@@ -109,9 +109,18 @@ public class RuleTests {
 
         CombinazioneCreata buco = Meld(0, C(7), C(9), C(14, Semi.Cuori));
         Assert.Equal("#Quadri-9#Cuori-14#Quadri-7", buco.ToString());
+        float alto = buco.GetComponent<BoxCollider>().size.y;
         Assert.True(buco.InsertCarta(C(8)));
         Assert.True(buco.sostituita);
         Assert.Equal("#Quadri-9#Quadri-8#Quadri-7#Cuori-14", buco.ToString());
+        Assert.Equal(alto + 0.54f, buco.GetComponent<BoxCollider>().size.y, 3);
+
+        // 4, 2, 2: the 2 of another suit stands for the 3, which takes its place.
+        CombinazioneCreata quattro = Meld(0, C(4), C(2, Semi.Fiori), C(2));
+        Assert.True(quattro.InsertCarta(C(3)));
+        Assert.Equal("#Quadri-4#Quadri-3#Quadri-2#Fiori-2", quattro.ToString());
+        // A run with a wild 2 takes no jolly, not even one of its suit above a queen.
+        Assert.False(Meld(0, C(12), C(11), C(2, Semi.Fiori)).InsertCarta(C(14)));
     }
 
     [Fact]
