@@ -174,7 +174,7 @@ public abstract class Combinazione : Dragable {
 				// Checks whether the second card placed equals the top card. If so, the wild card
 				// is moved to the front and becomes the new top.
 				bool val = controlloPenultima();
-				if(carte[2].numero==2)
+				if(carte[val ? 0 : 2].numero==2)
 				{
 					if(!val)
 					{
@@ -332,7 +332,7 @@ public abstract class Combinazione : Dragable {
 					carte.Add(tmpCarta);
 				}
 				posizioneJolly = -1;
-				posizionePinella = 2;
+				posizionePinella = 1;
 				
 				seme = carte[0].seme;
 				return true;
@@ -707,7 +707,7 @@ public abstract class Combinazione : Dragable {
 							carte.Insert(nextPos,carta);
 							incrementaPosizioneJollyPinellaNext();
 							
-							if(posizioneJolly!=-1)
+							if(carta.numero == 14)
 							{
 								posizioneJolly = nextPos;
 							}
@@ -732,7 +732,7 @@ public abstract class Combinazione : Dragable {
 				{
 					if(carta.seme == prima.seme)
 					{
-						if(carta.numero == prima.numero+2 || (prima.numero == 12 && carta.numero == 1))
+						if((carta.numero == prima.numero+2 && carta.numero != 14) || (prima.numero == 12 && carta.numero == 1))
 						{
 							Carta tmpCarta = carte[carte.Count-1];
 							carte.Remove(tmpCarta);
