@@ -36,9 +36,11 @@ public class Login {
                         PlayerPrefs.SetString("session", session);
                         Utente u = Utente.decode(risposta);
 
-						Login.controlloIntegrita(u);//controllo se l'orario è stato modificato
-						PlayerPrefs.SetInt("giocoSenzaLogin",0);
-						return u;
+						if (u != null) {
+							Login.controlloIntegrita(u);//controllo se l'orario è stato modificato
+							PlayerPrefs.SetInt("giocoSenzaLogin",0);
+							return u;
+						}
                     }
                 }
             }

@@ -19,7 +19,7 @@ public class Utente {
 			Utente u = new Utente();
 
 			u.id = json.GetNumber ("id");
-			if (u.id == double.NaN) {
+			if (double.IsNaN(u.id)) {
 				return null;
 			}
 
@@ -34,17 +34,17 @@ public class Utente {
 			}
             
             u.punti = json.GetNumber("punti");
-            if (u.punti == double.NaN)
+            if (double.IsNaN(u.punti))
             {
                 return null;
             }
             u.ultimo_accesso = json.GetNumber("ultimo_accesso");
-            if (u.ultimo_accesso == double.NaN)
+            if (double.IsNaN(u.ultimo_accesso))
             {
                 return null;
             }
             u.ultimo_premio = json.GetNumber("ultimo_premio");
-            if (u.ultimo_premio == double.NaN) { 
+            if (double.IsNaN(u.ultimo_premio)) { 
                 return null;
             }
             

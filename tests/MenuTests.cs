@@ -54,6 +54,9 @@ public class MenuTests {
         Assert.Equal(2, Application.loadedLevel);
         Begin(2, ("numeroAvvio", 5));
         Until(() => Application.loadedLevel == 6);
+        // An answer lacking one of the user's numbers gives no user.
+        foreach (string numero in new[] { "id", "punti", "ultimo_accesso", "ultimo_premio" })
+            Assert.Null(Utente.decode(Boomlagoon.JSON.JSONObject.Parse("{'id':1,'email':'a@example.com','password':'x','punti':0,'ultimo_accesso':0,'ultimo_premio':0}".Replace("'" + numero + "'", "'no'").Replace('\'', '"'))));
     }
 
     [Fact]
