@@ -10,8 +10,7 @@ public class PremiGenerale : MonoBehaviour {
 			string session = PlayerPrefs.GetString ("session");
 			
 			WWW premi = new WWW (Login.sito+"/PremioGenerale.php?session="+session); 
-			do
-			{} while(!premi.isDone);
+			yield return premi;
 			if(premi.error == null)
 			{
 				JSONObject json =JSONObject.Parse(premi.text);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using static Harness;
@@ -40,6 +42,15 @@ public class MenuTests {
         Assert.Contains("texture:", Driver.Show());
         Printed(() => Driver.Press("Scarica App"), "OpenURL: http://www.jalvonex.it/premio/");
         Driver.Press("Salta");
+        Until(() => Application.loadedLevel == 2);
+        // A prize server slow to answer: the prize screen waits for it, the frames go on.
+        ServerDown();
+        TcpListener lento = new TcpListener(IPAddress.Loopback, new Uri(Environment.GetEnvironmentVariable("HTTP_PROXY")).Port);
+        lento.Start();
+        Begin(1, ("session", p[2]));
+        Driver.Wait(1f);
+        Assert.Equal(1, Application.loadedLevel);
+        lento.Stop();
         Until(() => Application.loadedLevel == 2);
     }
 
