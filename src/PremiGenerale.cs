@@ -69,7 +69,7 @@ public class PremiGenerale : MonoBehaviour {
 	public void giocoSenzaLogin() {
 		System.DateTime t = System.DateTime.Now;
 		float ultimoAccesso = (((float) t.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds));
-		int integritaMinuti = (int)((ultimoAccesso - PlayerPrefs.GetFloat ("ultimoAccesso"))/60);
+		int integritaMinuti = (int)((ultimoAccesso - PlayerPrefs.GetFloat ("ultimoAccesso", ultimoAccesso))/60);
 		int puntiDaSalvare = PlayerPrefs.GetInt ("puntiGenerale") + integritaMinuti;
 
 		PlayerPrefs.SetFloat ("ultimoAccesso", ultimoAccesso);

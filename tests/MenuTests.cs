@@ -35,6 +35,7 @@ public class MenuTests {
     public void LaunchGoesToTheMenuWithoutSessionAndShowsThePrizeWithOne() {
         Begin(0);
         Until(() => Application.loadedLevel == 2);
+        Assert.Equal(0, PlayerPrefs.GetInt("puntiGenerale"));
         string[] p = NewPlayer();
         Begin(0, ("session", p[2]));
         Until(() => Driver.Show().Contains("button: Salta"));
