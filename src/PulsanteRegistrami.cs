@@ -13,8 +13,8 @@ public class PulsanteRegistrami : Pulsante{
 		}
 		System.DateTime date;
 		bool err = true;
-		// Built as month/day/year; the parse result depends on the current culture.
-		if (System.DateTime.TryParse (dati ["Mese"] + "/" + dati ["Giorno"] + "/" + dati ["Anno"], out date)) {
+		// Built as month/day/year, and read so whatever the device's culture.
+		if (System.DateTime.TryParse (dati ["Mese"] + "/" + dati ["Giorno"] + "/" + dati ["Anno"], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)) {
 			
 			System.TimeSpan spun = System.DateTime.Now.Subtract(date);
 			System.DateTime CurrentAge = new System.DateTime (1, 1, 1);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -112,10 +113,14 @@ public class ProfileTests {
         Begin(6);
         Click("Registrami");
         Assert.Contains("Registrazione/Nome: textInputErrore", Driver.Show());
-        Fill("Nome", "Anna", "Verdi", "5", "1", "1990", email, "segreta", "segreta");
+        // On a day-first device, as the Italian one: born on the 20th of May.
+        CultureInfo cultura = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+        Fill("Nome", "Anna", "Verdi", "20", "5", "1990", email, "segreta", "segreta");
         Assert.Contains("Registrazione/Email/testo: \"" + email + "\"", Driver.Show());
         Click("Registrami");
         Until(() => Active("alertOkRegistrazione"));
+        CultureInfo.CurrentCulture = cultura;
         Assert.Equal(500, PlayerPrefs.GetInt("esperienza"));
         Begin(6);
         Fill("Accesso/Email", email, "sbagliata");
