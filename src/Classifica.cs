@@ -138,7 +138,7 @@ public class Classifica : MonoBehaviour
 				float y = yInizio - offsetY * i;
 
 				// Istanzio la classifica alla posizione con il prefab
-				UtenteClassifica uc = (UtenteClassifica)Instantiate(prefUtenteClass, new Vector3(x, y, -1.0f), new Quaternion(0f,0f,0f,0f));
+				UtenteClassifica uc = (UtenteClassifica)Instantiate(prefUtenteClass, new Vector3(x, y, -1.0f), Quaternion.identity);
 
 				// Imposto i valori del gameObject
 				uc.Posizione.text = utente.GetNumber("Posizione").ToString();
@@ -160,7 +160,7 @@ public class Classifica : MonoBehaviour
 				// The own row sits as if it were row 10, plus a small gap; with the default values
 				// -22.7 - 7.0 - 0.14 = -29.84.
 				float y = yInizio - offsetY * 10 - 0.14f;
-				UtenteClassifica uc = (UtenteClassifica)Instantiate(prefUtenteClass, new Vector3(x, y, -1.0f), new Quaternion(0f,0f,0f,0f));
+				UtenteClassifica uc = (UtenteClassifica)Instantiate(prefUtenteClass, new Vector3(x, y, -1.0f), Quaternion.identity);
 				// Utilizzo una tecnica sporca in attesa di capire problemi Prefab
 				if (mioUtente.GetNumber("Posizione") != 0)
 				{
