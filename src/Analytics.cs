@@ -47,7 +47,7 @@ public sealed class Analytics : MonoBehaviour {
 			string vP = "%7C";
 			string utmaStr = utCookie + "." + utRandom + "." + utToday + "." + utToday + "." + utToday + ".2" + WWW.EscapeURL(";") + WWW.EscapeURL("+");
 			string utmzStr = "utmcsr" + vd + "(direct)" + vP + "utmccn" + vd + "(direct)" + vP + "utmcmd" + vd + "(none)" + WWW.EscapeURL(";");
-			string utmzStrC = utCookie + "." + utToday + "2.2.2." + utmzStr;
+			string utmzStrC = utCookie + "." + utToday + ".2.2.2." + utmzStr;
 			
 			// An empty page falls back to the current scene name.
 			if(page.Length==0) page = Application.loadedLevelName;
