@@ -71,9 +71,9 @@ public class TextInput : MonoBehaviour {
 			case tipoInput.Nessuno:
 				return true;
 			case tipoInput.Email:
-				// Each domain label must start with a lowercase letter or digit. The local part
+				// Each domain label must start with a letter or digit. The local part
 				// allows the listed symbols, with single dots between runs.
-				if(Regex.IsMatch(testo, @"\A(?:[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?\.)+[a-z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?)\Z"))
+				if(Regex.IsMatch(testo, @"\A(?:[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?\.)+[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?)\Z"))
 					return true;
 				else
 					return false;
