@@ -28,7 +28,7 @@ public class Form : MonoBehaviour {
 			}
 			if(!errori) {
 				try {
-					form.Add(testi[i].name, testi[i].testo);
+					form.Add(testi[i].name, testi[i].testo.Trim());
 				}
 				catch(UnityException) {
 				} 

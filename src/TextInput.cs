@@ -62,11 +62,11 @@ public class TextInput : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Trims testo in place, so the stored text loses outer spaces even when validation fails.
-	/// Nessuno always passes.
+	/// Checks testo without its outer spaces, which stay in the field while typing (the form
+	/// sends it trimmed). Nessuno always passes.
 	/// </summary>
 	bool controlloInput(){
-		testo = testo.Trim();
+		string testo = this.testo.Trim();
 		switch(tipo){
 			case tipoInput.Nessuno:
 				return true;
