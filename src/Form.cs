@@ -30,7 +30,7 @@ public class Form : MonoBehaviour {
 				try {
 					form.Add(testi[i].name, testi[i].testo.Trim());
 				}
-				catch(UnityException) {
+				catch(System.ArgumentException) {
 				} 
 			}
 		}
