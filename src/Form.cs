@@ -28,9 +28,9 @@ public class Form : MonoBehaviour {
 			}
 			if(!errori) {
 				try {
-					form.Add(testi[i].name, testi[i].testo);
+					form.Add(testi[i].name, testi[i].testo.Trim());
 				}
-				catch(UnityException) {
+				catch(System.ArgumentException) {
 				} 
 			}
 		}

@@ -10,8 +10,7 @@ public class PremiGenerale : MonoBehaviour {
 			string session = PlayerPrefs.GetString ("session");
 			
 			WWW premi = new WWW (Login.sito+"/PremioGenerale.php?session="+session); 
-			do
-			{} while(!premi.isDone);
+			yield return premi;
 			if(premi.error == null)
 			{
 				JSONObject json =JSONObject.Parse(premi.text);
@@ -70,7 +69,7 @@ public class PremiGenerale : MonoBehaviour {
 	public void giocoSenzaLogin() {
 		System.DateTime t = System.DateTime.Now;
 		float ultimoAccesso = (((float) t.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds));
-		int integritaMinuti = (int)((ultimoAccesso - PlayerPrefs.GetFloat ("ultimoAccesso"))/60);
+		int integritaMinuti = (int)((ultimoAccesso - PlayerPrefs.GetFloat ("ultimoAccesso", ultimoAccesso))/60);
 		int puntiDaSalvare = PlayerPrefs.GetInt ("puntiGenerale") + integritaMinuti;
 
 		PlayerPrefs.SetFloat ("ultimoAccesso", ultimoAccesso);

@@ -62,18 +62,18 @@ public class TextInput : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Trims testo in place, so the stored text loses outer spaces even when validation fails.
-	/// Nessuno always passes.
+	/// Checks testo without its outer spaces, which stay in the field while typing (the form
+	/// sends it trimmed). Nessuno always passes.
 	/// </summary>
 	bool controlloInput(){
-		testo = testo.Trim();
+		string testo = this.testo.Trim();
 		switch(tipo){
 			case tipoInput.Nessuno:
 				return true;
 			case tipoInput.Email:
-				// Each domain label must start with a lowercase letter or digit. The local part
+				// Each domain label must start with a letter or digit. The local part
 				// allows the listed symbols, with single dots between runs.
-				if(Regex.IsMatch(testo, @"\A(?:[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?\.)+[a-z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?)\Z"))
+				if(Regex.IsMatch(testo, @"\A(?:[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?\.)+[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?)\Z"))
 					return true;
 				else
 					return false;

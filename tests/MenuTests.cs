@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using static Harness;
@@ -33,6 +35,7 @@ public class MenuTests {
     public void LaunchGoesToTheMenuWithoutSessionAndShowsThePrizeWithOne() {
         Begin(0);
         Until(() => Application.loadedLevel == 2);
+        Assert.Equal(0, PlayerPrefs.GetInt("puntiGenerale"));
         string[] p = NewPlayer();
         Begin(0, ("session", p[2]));
         Until(() => Driver.Show().Contains("button: Salta"));
@@ -40,6 +43,15 @@ public class MenuTests {
         Assert.Contains("texture:", Driver.Show());
         Printed(() => Driver.Press("Scarica App"), "OpenURL: http://www.jalvonex.it/premio/");
         Driver.Press("Salta");
+        Until(() => Application.loadedLevel == 2);
+        // A prize server slow to answer: the prize screen waits for it, the frames go on.
+        ServerDown();
+        TcpListener lento = new TcpListener(IPAddress.Loopback, new Uri(Environment.GetEnvironmentVariable("HTTP_PROXY")).Port);
+        lento.Start();
+        Begin(1, ("session", p[2]));
+        Driver.Wait(1f);
+        Assert.Equal(1, Application.loadedLevel);
+        lento.Stop();
         Until(() => Application.loadedLevel == 2);
     }
 
@@ -54,6 +66,9 @@ public class MenuTests {
         Assert.Equal(2, Application.loadedLevel);
         Begin(2, ("numeroAvvio", 5));
         Until(() => Application.loadedLevel == 6);
+        // An answer lacking one of the user's numbers gives no user.
+        foreach (string numero in new[] { "id", "punti", "ultimo_accesso", "ultimo_premio" })
+            Assert.Null(Utente.decode(Boomlagoon.JSON.JSONObject.Parse("{'id':1,'email':'a@example.com','password':'x','punti':0,'ultimo_accesso':0,'ultimo_premio':0}".Replace("'" + numero + "'", "'no'").Replace('\'', '"'))));
     }
 
     [Fact]
