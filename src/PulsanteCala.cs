@@ -311,10 +311,11 @@ public class PulsanteCala : Pulsante {
 				}
 				else if( pinelle.Count > 0 )
 				{
-					for( int j = 0; j < pinelle.Count; j++)
+					bool spostata = false;
+					for( int j = 0; j < pinelle.Count && !spostata; j++)
 					{
 						// Only a 2 placed before i is moved forward, since it must become the card
-						// at index i.
+						// at index i; one is enough.
 						if( pinelle[j] < i )
 						{
 							Carta temp = carte[pinelle[j]];
@@ -323,8 +324,12 @@ public class PulsanteCala : Pulsante {
 							if( controlloInserimento( carte[i], i ) == null )
 								return false;
 							pinelle[j] = i;
+							spostata = true;
 						}
 					}
+					// Nessun 2 prima della carta: la carta non entra.
+					if( !spostata )
+						return false;
 				}
 				else
 					return false;
@@ -491,7 +496,7 @@ public class PulsanteCala : Pulsante {
 						&& carta.numero == 1 
 						&& (penultima.numero == 2 || penultima.numero == 14)
 						&& ultima.numero == 2
-						&& carte[carte.Count - 3].numero != 3
+						&& carte[countCarte - 3].numero != 3
 					)
 				{
 					return new string[] {string.Empty + carta.numero, string.Empty + carta.seme};
@@ -546,10 +551,13 @@ public class PulsanteCala : Pulsante {
 							Carta temp = carte[pos];
 							carte.Remove(temp);
 							
-							if( carte[carte.Count - 1].numero != 1 )
+							// La matta rientra in fondo alla scala (dopo la carta che la sostituisce)
+							// o in testa; le carte ancora da controllare restano dopo.
+							if( carte[countCarte - 1].numero != 1 )
 							{
-								if( temp.numero == 2 && carte[carte.Count - 2].numero == 3 
-													 && temp.seme == carte[carte.Count - 2].seme )
+								carte.Insert(countCarte, temp);
+								if( temp.numero == 2 && carte[countCarte - 1].numero == 3 
+													 && temp.seme == carte[countCarte - 1].seme )
 								{
 									posizioneJolly = -1;
 									posizionePinella = -1;
@@ -557,14 +565,15 @@ public class PulsanteCala : Pulsante {
 								else
 								{
 									if( posizioneJolly != -1 )
-										posizioneJolly = carte.Count - 1;
+										posizioneJolly = countCarte;
 									else
-										posizionePinella = carte.Count - 1;
+										posizionePinella = countCarte;
 								}
 								return new string[] {string.Empty + carta.numero, string.Empty + carta.seme};
 							}
 							else
 							{
+								carte.Insert(0, temp);
 								if( posizioneJolly != -1 )
 									posizioneJolly = 0;
 								else
@@ -588,9 +597,9 @@ public class PulsanteCala : Pulsante {
 								carta.ritorna = false;
 							
 							if( carta.numero == 14 )
-								posizioneJolly = carte.Count - 1;
+								posizioneJolly = countCarte;
 							else
-								posizionePinella = carte.Count - 1;
+								posizionePinella = countCarte;
 						}
 						else
 						{

@@ -116,6 +116,17 @@ public class MatchTests {
     }
 
     [Fact]
+    public void AWildTwoSelectedWithTheNaturalTwoItStandsForIsLaidToo() {
+        // Seed 47: the player holds 4P 3P 2P and 2Q.
+        MyTurn(47);
+        Click("4P", "3P", "2P", "2Q", "Cala");
+        Until(() => Match.squadre[0].combinazioni.Count == 1 && Dealt());
+        Driver.Wait(1.5f);
+        Assert.Equal(4, Match.squadre[0].combinazioni[0].NumeroCarte());
+        Assert.Equal(7, Hand.NumeroCarte());
+    }
+
+    [Fact]
     public void ACardDroppedOnTheTeamsMeldFitsOrComesBack() {
         MyTurn();
         Click("3C", "3Q", "3P", "Cala");

@@ -59,6 +59,8 @@ public class RuleTests {
         Assert.True(Cala(C(3), C(1), C(2)));
         Assert.True(Cala(C(7), C(8), C(9), C(10)));
         Assert.False(Cala(C(7), C(8), C(9), C(5)));
+        Assert.False(Cala(C(7), C(8), C(9), C(5, Semi.Picche), C(2, Semi.Fiori)));
+        Assert.True(Cala(C(5), C(4), C(3), C(2), C(2, Semi.Fiori)));
     }
 
     [Fact]
