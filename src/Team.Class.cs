@@ -23,6 +23,8 @@ public class Team : MonoBehaviour{
 	public List<CombinazioneCreata> combinazioni = new List<CombinazioneCreata>();
 	
 	int numeroRighe = 2;
+	// Colonne guadagnate da questa squadra a griglia piena: i valori statici restano quelli dello schermo.
+	int colonneAggiunte = 0;
 
 	public class cellaMatriceCombi{
 		public CombinazioneCreata combi;
@@ -91,17 +93,17 @@ public class Team : MonoBehaviour{
 		int indice = combinazioni.IndexOf(combinazione);
 	}
 	/// <summary>
-	/// Fills row 0 left to right, then row 1. Cells are offSetX apart in x and offsetY apart in y.
+	/// Fills row 0 left to right, then row 1. Cells are offSetX (0.2 less per column gained) apart in x and offsetY apart in y.
 	/// </summary>
 	Vector2 NewCombiPositionXY(CombinazioneCreata combi){
 		cellaMatriceCombi cella = new cellaMatriceCombi();
 		cella.combi = combi;
 		for(int i = 0; i < numeroRighe; i++){
-			for(int j = 0; j < combinazioniPerRiga; j++){
+			for(int j = 0; j < combinazioniPerRiga + colonneAggiunte; j++){
 				if(matriceCombi[i].Count - 1 < j){
 					matriceCombi[i].Add(cella);
 					int indice = combinazioni.Count - 1;
-					float x = transform.position.x + offSetX*j;
+					float x = transform.position.x + (offSetX - 0.2f*colonneAggiunte)*j;
 					float y = transform.position.y + offsetY*i;
 					// A row-1 meld sits under the meld in the same column of row 0, so both get
 					// attivaRestringi.
@@ -113,10 +115,9 @@ public class Team : MonoBehaviour{
 				}
 			}
 		}
-		// When the grid is full it gains a column and the spacing tightens: 1.3 with 2 cells, then
-		// 1.1 with 4, then 0.9 with 6. These fields are static, so every Team shares them.
-		offSetX -= 0.2f;
-		combinazioniPerRiga++;
+		// When the grid is full this team's grid gains a column and its spacing tightens by 0.2;
+		// the other team and later matches keep the shared starting values.
+		colonneAggiunte++;
 		
 		matriceCombi = new List<cellaMatriceCombi>[numeroRighe];
 		for(int i = 0; i < numeroRighe; i++){

@@ -284,13 +284,17 @@ public class RuleTests {
             Assert.Equal(squadra.transform.position.x, primaSotto.x, 3);
             Assert.True(primaSotto.y < squadra.transform.position.y - 4f);
             Meld(0, C(7, Semi.Cuori), C(7, Semi.Picche), C(7, Semi.Fiori));
-            Assert.Equal(perRiga + 1, Team.combinazioniPerRiga);
-            Assert.Equal(offSet - 0.2f, Team.offSetX, 4);
             Driver.Wait(1.5f);
             Vector3 ora = squadra.combinazioni[perRiga].transform.position;
-            Assert.Equal(squadra.transform.position.x + Team.offSetX * perRiga, ora.x, 3);
+            Assert.Equal(squadra.transform.position.x + (offSet - 0.2f) * perRiga, ora.x, 3);
             Assert.Equal(squadra.transform.position.y, ora.y, 3);
             Assert.Equal(primaSotto.y, squadra.combinazioni[2 * perRiga].transform.position.y, 3);
+            // The other team's grid and the next match keep their spacing.
+            Meld(1, C(7, Semi.Cuori), C(7, Semi.Picche), C(7, Semi.Fiori));
+            Meld(1, C(7, Semi.Cuori), C(7, Semi.Picche), C(7, Semi.Fiori));
+            Assert.Equal(Match.squadre[1].transform.position.x + offSet, Match.squadre[1].combinazioni[1].transform.position.x, 3);
+            Begin(3);
+            Assert.Equal((perRiga, offSet), (Team.combinazioniPerRiga, Team.offSetX));
         } finally {
             Team.combinazioniPerRiga = perRiga;
             Team.offSetX = offSet;
