@@ -94,7 +94,7 @@ public class MonteScarti : Dragable {
 				                                               "time", 1));
 			}
 			float x2 = l + carte[0].renderer.bounds.size.x/2 + carte[0].renderer.bounds.size.x * (carte.Count % colonne);
-			float y2 = u - carte[0].renderer.bounds.size.y/2 - carte[0].renderer.bounds.size.y * riga;
+			float y2 = u - carte[0].renderer.bounds.size.y/2 - carte[0].renderer.bounds.size.y * (carte.Count / colonne);
 			posizioneProssima = new Vector3(x2, y2, z);
 			//lascio come immagine di sfondo solo la scritta No_scarti
 			GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("no_scarti");

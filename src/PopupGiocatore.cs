@@ -26,7 +26,7 @@ public class PopupGiocatore : MonoBehaviour {
 			nome.text = g.nome;
 			giocate.text = "Partite Giocate: "+g.giocate;
 			vinte.text = "Partite Vinte: "+g.vinte;
-			rating.text = "Rating: "+((float)g.vinte/g.giocate).ToString("0.00");
+			rating.text = "Rating: "+(g.giocate > 0 ? (float)g.vinte/g.giocate : 0f).ToString("0.00");
 			data.text = "Gioca dal "+g.data;
 			punti.text = "Victory Point: "+g.punti;
 			nome.gameObject.SetActive(true);
