@@ -35,8 +35,8 @@ public class PulsanteRegistrami : Pulsante{
 		}
 		
 		bool err2 = true;
-		// The case-insensitive comparison treats "Abc" and "abc" as matching.
-		if (string.Compare (dati ["Pwd"], dati ["Conferma"], true) != 0) {
+		// The comparison is case-sensitive: "Abc" and "abc" do not match.
+		if (string.Compare (dati ["Pwd"], dati ["Conferma"], false) != 0) {
 			form.setErrore ("Pwd");
 			form.setErrore ("Conferma");
 			err2 = false;

@@ -221,14 +221,14 @@ public class RuleTests {
     }
 
     [Fact]
-    public void RegistrationNeedsFifteenYearsAndTheSamePasswordTwiceInAnyCase() {
+    public void RegistrationNeedsFifteenYearsAndTheSamePasswordTwice() {
         System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         try {
             System.DateTime quindici = System.DateTime.Today.AddYears(-15);
             Assert.Equal("++---+++", Nato(quindici.AddDays(7), "segreta", "segreta"));
-            Assert.Equal("++++++--", Nato(quindici.AddDays(-7), "segreta", "segrete"));
-            Assert.Equal("++++++++ inviata", Nato(quindici.AddDays(-7), "Segreta", "sEGRETA"));
+            Assert.Equal("++++++--", Nato(quindici.AddDays(-7), "segreta", "Segreta"));
+            Assert.Equal("++++++++ inviata", Nato(quindici.AddDays(-7), "Segreta", "Segreta"));
             Until(() => Find("alertOkRegistrazione") != null);
         } finally {
             System.Globalization.CultureInfo.CurrentCulture = cultura;
