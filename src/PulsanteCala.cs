@@ -901,7 +901,7 @@ public class PulsanteCala : Pulsante {
 				}
 
 				posizioneJolly = -1;
-				posizionePinella = 2;
+				posizionePinella = 1;
 				seme = carte[0].seme;	
 				return true;
 			}
