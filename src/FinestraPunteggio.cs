@@ -26,7 +26,7 @@ public class FinestraPunteggio : MonoBehaviour {
 		int diffTot = punteggioSq1 - punteggioSq2;
 		int diff = Mathf.Abs (diffTot);
 
-		if (Squadra1.getNumeroBurracoPuliti() >= 4)
+		if (Squadra1.getNumeroBurracoPuliti() >= SocialPlugin.impresaDiPulizie)
 			SocialPlugin.incrementaTrofeo(1);
 
 		SocialPlugin.incrementaTrofeo(4);

@@ -302,7 +302,7 @@ public class Game : MonoBehaviour
             }
             else if (Physics.Raycast(ray, out hits, Mathf.Infinity, rayMaskCarta))
             {
-                hits.collider.gameObject.layer = 0;
+                hits.collider.gameObject.layer = (int)LayerNum.World;
                 RaycastHit hitsCarta;
                 if (Physics.Raycast(ray, out hitsCarta, Mathf.Infinity, rayMaskCarta))
                 {
@@ -315,7 +315,7 @@ public class Game : MonoBehaviour
                         hits.collider.SendMessage("Selezionata");
                     }
                 }
-                hits.collider.gameObject.layer = 9;
+                hits.collider.gameObject.layer = (int)LayerNum.Default;
             }
         }
     }
@@ -834,7 +834,7 @@ public class Game : MonoBehaviour
                     {
                         // Melds of the opposing team go on layer 0 so that the local player's card
                         // rays do not hit them.
-                        game.squadre[sq].combinazioni[lastPos].gameObject.layer = 0;
+                        game.squadre[sq].combinazioni[lastPos].gameObject.layer = (int)LayerNum.World;
                     }
                 });
             }

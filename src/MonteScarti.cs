@@ -57,7 +57,7 @@ public class MonteScarti : Dragable {
 		}
 		if(InsertCarta(carta)) {
 			GetComponent<SpriteRenderer>().sprite = carta.GetComponent<SpriteRenderer>().sprite;
-			carta.gameObject.layer = 0;
+			carta.gameObject.layer = (int) LayerNum.World;
 			Semi seme1 = carta.seme;
 			int numero1 = carta.numero;
 			game.squadre[0].giocatori[0].Turno(false);
@@ -175,7 +175,7 @@ public class MonteScarti : Dragable {
 			carta.trascinabile = true;
 			carta.animazione = null;
 			giocatoreAttivo.InsertCarta(carta);
-			carta.gameObject.layer = 9;
+			carta.gameObject.layer = (int) LayerNum.Default;
 		}
 		
 		giocatoreAttivo.riposiziona();

@@ -15,7 +15,7 @@ public class PulsanteCondivdiClassifica : Pulsante{
 	void ok(){
 		Debug.Log ("ok");
 		// A null callback means nothing runs after the points change.
-		SocialPlugin.cambiaPunti (100, null, this);
+		SocialPlugin.cambiaPunti (SocialPlugin.puntiCondividiClassifica, null, this);
 		condividiOk.SetActive (true);
 	}
 

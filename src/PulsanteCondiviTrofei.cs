@@ -21,7 +21,7 @@ public class PulsanteCondiviTrofei : Pulsante{
 	
 	void ok(){
 		Camera.main.transform.position = new Vector3(12.77728f,Camera.main.transform.position.y,Camera.main.transform.position.z);
-		SocialPlugin.cambiaPunti (100, null, this);
+		SocialPlugin.cambiaPunti (SocialPlugin.puntiCondividiTrofei, null, this);
 		condividiOk.SetActive (true);
 	}
 	

@@ -14,7 +14,7 @@ public class PulsanteCondividiApp : Pulsante{
 	
 	void okCondividi(){
 		Debug.Log("condiviso");
-		SocialPlugin.cambiaPunti (100, null, this);
+		SocialPlugin.cambiaPunti (SocialPlugin.puntiCondividiApp, null, this);
 		condividiOk.SetActive(true);
 	}
 	

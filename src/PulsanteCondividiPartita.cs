@@ -13,7 +13,7 @@ public class PulsanteCondividiPartita : Pulsante{
 	}
 	
 	void ok(){
-		SocialPlugin.cambiaPunti (100, null, this);
+		SocialPlugin.cambiaPunti (SocialPlugin.puntiCondividiPartita, null, this);
 		condividiOk.SetActive (true);
 	}
 	
