@@ -95,7 +95,7 @@ public sealed class Analytics : MonoBehaviour {
 			string requestString = "http://www.google-analytics.com/__utm.gif?" + string.Join("&", (string[])requestParamsList.ToArray(typeof(string)));
 			
 			//Run Request
-			WWW Tracker = new WWW(requestString);
+			new WWW(requestString);
 		});
 	}
 	

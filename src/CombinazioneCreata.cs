@@ -29,7 +29,7 @@ public class CombinazioneCreata : Combinazione {
 		if (burraco == 1) {
 			team.burraco = true;
 			if(bagliore == null) {
-				bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();;
+				bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();
 			}
 			bagliore.sprite = BurracoSporco;
 			game.SuonoSporco.Play();
@@ -39,7 +39,7 @@ public class CombinazioneCreata : Combinazione {
 			Debug.Log ("bagliore3");
 			if(bagliore == null) {
 				Debug.Log ("bagliore4");
-				bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();;
+				bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();
 			}
 			bagliore.sprite = BurracoPulito;
 			game.SuonoPulito.Play();
@@ -123,7 +123,7 @@ public class CombinazioneCreata : Combinazione {
 				if(burraco == 1){
 					team.burraco = true;
 					if(bagliore == null) {
-						bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();;
+						bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();
 					}
 					bagliore.sprite = BurracoSporco;
 					game.SuonoSporco.Play();
@@ -133,7 +133,7 @@ public class CombinazioneCreata : Combinazione {
 					Debug.Log ("bagliore3");
 					if(bagliore == null) {
 						Debug.Log ("bagliore4");
-						bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();;
+						bagliore = this.transform.Find ("bagliore").GetComponent<SpriteRenderer>();
 					}
 					bagliore.sprite = BurracoPulito;
 					game.SuonoPulito.Play();

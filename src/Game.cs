@@ -472,7 +472,7 @@ public class Game : MonoBehaviour
         turnoGiocatore = false;
         squadre[0].giocatori[0].Turno(true);
 
-        GameObject finestraPunteggio = Instantiate(prefabPunteggo) as GameObject;
+        GameObject finestraPunteggio = Instantiate(prefabPunteggo);
         FinestraPunteggio fp = finestraPunteggio.transform.FindChild("FinestraPunteggio").GetComponent<FinestraPunteggio>();
 
 
@@ -1017,7 +1017,7 @@ public class Game : MonoBehaviour
 
         Carta InstanziaCarta(int num, Semi seme, Giocatore g)
         {
-            Carta carta = Instantiate(game.prefabCarta) as Carta;
+            Carta carta = Instantiate(game.prefabCarta);
             carta.seme = seme;
             carta.numero = num;
             carta.transform.position = g.transform.position;

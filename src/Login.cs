@@ -53,13 +53,13 @@ public class Login {
 
 	public static void salvaInfoNoLogin() {
 		int punti = PlayerPrefs.GetInt("puntiGenerale");
-		WWW dati = new WWW (Login.sito+"/Integrita.php?punti="+punti);
+		new WWW (Login.sito+"/Integrita.php?punti="+punti);
 	}
 
 
 	private static void giocoSenzaLogin() {
 		System.DateTime t = System.DateTime.Now;
-		float ultimoAccesso = (((float) t.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds));
+		float ultimoAccesso = (float) t.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds;
 		PlayerPrefs.SetFloat("ultimoAccesso", ultimoAccesso);
 		PlayerPrefs.DeleteKey("session");
 		PlayerPrefs.SetInt("giocoSenzaLogin",1);

@@ -58,10 +58,8 @@ public class MonteScarti : Dragable {
 		if(InsertCarta(carta)) {
 			GetComponent<SpriteRenderer>().sprite = carta.GetComponent<SpriteRenderer>().sprite;
 			carta.gameObject.layer = (int) LayerNum.World;
-			Semi seme1 = carta.seme;
-			int numero1 = carta.numero;
 			game.squadre[0].giocatori[0].Turno(false);
-			game.connessione.Invia(TipoRichiesta.Scarta, new string[]{""+numero1, ""+(int) seme1});
+			game.connessione.Invia(TipoRichiesta.Scarta, new string[]{""+carta.numero, ""+(int) carta.seme});
 		}
 
 	}

@@ -68,7 +68,7 @@ public class PremiGenerale : MonoBehaviour {
 
 	public void giocoSenzaLogin() {
 		System.DateTime t = System.DateTime.Now;
-		float ultimoAccesso = (((float) t.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds));
+		float ultimoAccesso = (float) t.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds;
 		int integritaMinuti = (int)((ultimoAccesso - PlayerPrefs.GetFloat ("ultimoAccesso", ultimoAccesso))/60);
 		int puntiDaSalvare = PlayerPrefs.GetInt ("puntiGenerale") + integritaMinuti;
 

@@ -11,7 +11,7 @@ public class PulsanteCala : Pulsante {
 	/// Deselects every selected card before emptying the shared list, so no card keeps its
 	/// highlight after the selection is dropped.
 	/// </summary>
-	public new static void reset()
+	public static void reset()
 	{
 		for( int i = 0; i < Carta.carteSelezionate.Count; i++)
 		{

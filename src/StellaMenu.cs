@@ -49,7 +49,7 @@ public class StellaMenu : MonoBehaviour {
 		Debug.Log("Stellla__________________"+sr.sprite);
         if (stellaPrec != stella)
         {
-            PopupAvanzamento Popup = (PopupAvanzamento) Instantiate(popup);
+            PopupAvanzamento Popup = Instantiate(popup);
             Popup.stellaAttuale = stellaPrec;
             Popup.stellaPrec = stella;
             PlayerPrefs.SetInt("stella", stellaPrec);

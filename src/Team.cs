@@ -58,7 +58,7 @@ public class Team : MonoBehaviour{
 	/// carte needs at least three.
 	/// </summary>
 	public CombinazioneCreata NuovaCombinazione(List<Carta> carte){
-		CombinazioneCreata combi = (CombinazioneCreata)Instantiate(prefabCombiCreata);
+		CombinazioneCreata combi = Instantiate(prefabCombiCreata);
 		combi.game = game;
 		combi.transform.parent = transform;
 		combinazioni.Add(combi);
@@ -90,7 +90,6 @@ public class Team : MonoBehaviour{
 	}
 
 	public void setCombinazioniCreatePosition(CombinazioneCreata combinazione){
-		int indice = combinazioni.IndexOf(combinazione);
 	}
 	/// <summary>
 	/// Fills row 0 left to right, then row 1. Cells are offSetX (0.2 less per column gained) apart in x and offsetY apart in y.
@@ -102,7 +101,6 @@ public class Team : MonoBehaviour{
 			for(int j = 0; j < combinazioniPerRiga + colonneAggiunte; j++){
 				if(matriceCombi[i].Count - 1 < j){
 					matriceCombi[i].Add(cella);
-					int indice = combinazioni.Count - 1;
 					float x = transform.position.x + (offSetX - 0.2f*colonneAggiunte)*j;
 					float y = transform.position.y + offsetY*i;
 					// A row-1 meld sits under the meld in the same column of row 0, so both get
