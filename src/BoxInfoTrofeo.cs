@@ -33,8 +33,8 @@ public class BoxInfoTrofeo : MonoBehaviour {
 		// A description of 35 or more characters is split at the last space within its first 35.
 		// The text before that space goes on line one and the rest on line two.
 		if(t.descrizione.Length>=35) {
-			string descLenght = t.descrizione.Substring(0,35);
-			int trovaSplit = descLenght.LastIndexOf(' ');
+			string descrizioneCorta = t.descrizione.Substring(0,35);
+			int trovaSplit = descrizioneCorta.LastIndexOf(' ');
 			descrizione1.text = t.descrizione.Substring(0,trovaSplit); 
 			descrizione2.text = t.descrizione.Substring(trovaSplit+1);
 		} else {

@@ -5,11 +5,11 @@ public class CameraMenu : MonoBehaviour {
 
     void Awake() {
         try {
-            GameObject io = GameObject.FindGameObjectWithTag("MusicaMenu");
-            if (io != null) {
-                AudioSource ioo = io.GetComponent<AudioSource>();
-                if (!ioo.isPlaying) {
-                    ioo.Play();
+            GameObject musica = GameObject.FindGameObjectWithTag("MusicaMenu");
+            if (musica != null) {
+                AudioSource audioMusica = musica.GetComponent<AudioSource>();
+                if (!audioMusica.isPlaying) {
+                    audioMusica.Play();
                 }
 
             }

@@ -9,7 +9,7 @@ public class FinestraPunteggio : MonoBehaviour {
 	[HideInInspector] public Team Squadra2;
 	private const string IXVANOR_URL = "http://www.ixvanorgames.it/";
 
-    private SpriteRenderer bollinoRisulato;
+    private SpriteRenderer bollinoRisultato;
 	private PunteggioSquadra sq1;
 	private PunteggioSquadra sq2;
 	public FinestraPunteggio() {
@@ -19,10 +19,10 @@ public class FinestraPunteggio : MonoBehaviour {
 	void Start () {
 		sq1 = this.transform.Find("Squadra1").GetComponent<PunteggioSquadra>();
 		sq2 = this.transform.Find("Squadra2").GetComponent<PunteggioSquadra>();
-        bollinoRisulato = this.transform.Find("BollinoRisultato").GetComponent<SpriteRenderer>();
+        bollinoRisultato = this.transform.Find("BollinoRisultato").GetComponent<SpriteRenderer>();
 
-		int punteggioSq1 = sq1.SetPuniteggi (Squadra1);
-		int punteggioSq2 = sq2.SetPuniteggi (Squadra2);
+		int punteggioSq1 = sq1.SetPunteggi (Squadra1);
+		int punteggioSq2 = sq2.SetPunteggi (Squadra2);
 		int diffTot = punteggioSq1 - punteggioSq2;
 		int diff = Mathf.Abs (diffTot);
 
@@ -34,7 +34,7 @@ public class FinestraPunteggio : MonoBehaviour {
 		if (diff >= 0 && diff <= 40) {
 			sq1.SetVictoryPoints (10);
 			sq2.SetVictoryPoints (10);
-            bollinoRisulato.sprite = Resources.Load<Sprite>("pareggio");
+            bollinoRisultato.sprite = Resources.Load<Sprite>("pareggio");
 			coriandoli.Play();
 			pulsante.SetSprite (Resources.Load<Sprite> ("pulsante_continua/pareggio"));
 			Analytics.Evento("Burraco","Partite","Fine","Pareggio",0);
@@ -44,36 +44,36 @@ public class FinestraPunteggio : MonoBehaviour {
 			StartCoroutine(UploadPunteggio(false,10));
 
 		} else if (diff >= 45 && diff <= 120) {
-			SetVicotyPoints (11, 9,diffTot);
+			SetVictoryPoints (11, 9,diffTot);
 		} else if (diff >= 125 && diff <= 200) {
-			SetVicotyPoints (12, 8,diffTot);
+			SetVictoryPoints (12, 8,diffTot);
 		} else if (diff >= 205 && diff <= 300) {
-			SetVicotyPoints (13, 7,diffTot);
+			SetVictoryPoints (13, 7,diffTot);
 		} else if (diff >= 305 && diff <= 400) {
-			SetVicotyPoints (14, 6,diffTot);
+			SetVictoryPoints (14, 6,diffTot);
 		} else if (diff >= 405 && diff <= 500) {
-			SetVicotyPoints (15, 5,diffTot);
+			SetVictoryPoints (15, 5,diffTot);
 		} else if (diff >= 505 && diff <= 620) {
-			SetVicotyPoints (16, 4,diffTot);
+			SetVictoryPoints (16, 4,diffTot);
 		} else if (diff >= 625 && diff <= 740) {
-			SetVicotyPoints (17, 3,diffTot);
+			SetVictoryPoints (17, 3,diffTot);
 		} else if (diff >= 745 && diff <= 870) {
-			SetVicotyPoints (18, 2,diffTot);
+			SetVictoryPoints (18, 2,diffTot);
 		} else if (diff >= 875 && diff <= 1000) {
-			SetVicotyPoints (19, 1,diffTot);
+			SetVictoryPoints (19, 1,diffTot);
 		} else {
-			SetVicotyPoints (20, 0,diffTot);
+			SetVictoryPoints (20, 0,diffTot);
 		}
 
 	}
 
-	private void SetVicotyPoints(int vpWinner, int vpLooser,int diffTot) {
+	private void SetVictoryPoints(int vpWinner, int vpLoser,int diffTot) {
         bool vinta;
         int punteggio;
 		if (diffTot > 0) {
 			sq1.SetVictoryPoints (vpWinner);
-			sq2.SetVictoryPoints (vpLooser);
-            bollinoRisulato.sprite = Resources.Load<Sprite>("vinto");
+			sq2.SetVictoryPoints (vpLoser);
+            bollinoRisultato.sprite = Resources.Load<Sprite>("vinto");
 			coriandoli.Play();
             vinta = true;
             punteggio = vpWinner;
@@ -88,11 +88,11 @@ public class FinestraPunteggio : MonoBehaviour {
 				SocialPlugin.incrementaTrofeo(2);
 			
 		} else {
-			sq1.SetVictoryPoints (vpLooser);
+			sq1.SetVictoryPoints (vpLoser);
 			sq2.SetVictoryPoints (vpWinner);
-            bollinoRisulato.sprite = Resources.Load<Sprite>("perso");
+            bollinoRisultato.sprite = Resources.Load<Sprite>("perso");
             vinta = false;
-            punteggio = vpLooser;
+            punteggio = vpLoser;
 
 			pulsante.SetSprite 
 				(Resources.Load<Sprite>("pulsante_continua/sconfitta"));

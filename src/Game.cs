@@ -67,7 +67,7 @@ public class Game : MonoBehaviour
     bool mostraFinestraInizioPartita = false;
     public bool isPartitaTerminata = false;
     bool backButtonInizioPartita = false;
-    float timeLampeeggio = 0;
+    float timeLampeggio = 0;
     bool lampeggio = true;
 
     public GameObject noConnessione;
@@ -271,12 +271,12 @@ public class Game : MonoBehaviour
     void Update()
     {
         gestioneMouseUp();
-        timeLampeeggio += Time.deltaTime;
+        timeLampeggio += Time.deltaTime;
         // The blink stays on for about 1 second and off for about 0.5 seconds.
-        if ((timeLampeeggio > 1 && lampeggio) || (timeLampeeggio > 0.5f && !lampeggio))
+        if ((timeLampeggio > 1 && lampeggio) || (timeLampeggio > 0.5f && !lampeggio))
         {
             lampeggio = !lampeggio;
-            timeLampeeggio = 0;
+            timeLampeggio = 0;
         }
     }
 
@@ -616,7 +616,7 @@ public class Game : MonoBehaviour
                 case TipoRisposta.OK:
                     return game.ComunicazioniInizioPartita("In attesa dei giocatori", false);
                 case TipoRisposta.AvvioPartita:
-                    return avvioParttia(s);
+                    return avvioPartita(s);
                 case TipoRisposta.AccessoAnomalo:
                     Loom.QueueOnMainThread(() =>
                     {
@@ -753,7 +753,7 @@ public class Game : MonoBehaviour
             return true;
         }
 
-        bool avvioParttia(string[] s)
+        bool avvioPartita(string[] s)
         {
             Loom.QueueOnMainThread(() =>
             {

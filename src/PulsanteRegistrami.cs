@@ -12,38 +12,38 @@ public class PulsanteRegistrami : Pulsante{
 			return;
 		}
 		System.DateTime date;
-		bool err = true;
+		bool dataValida = true;
 		// Built as month/day/year, and read so whatever the device's culture.
 		if (System.DateTime.TryParse (dati ["Mese"] + "/" + dati ["Giorno"] + "/" + dati ["Anno"], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)) {
 			
-			System.TimeSpan spun = System.DateTime.Now.Subtract(date);
-			System.DateTime CurrentAge = new System.DateTime (1, 1, 1);
+			System.TimeSpan span = System.DateTime.Now.Subtract(date);
+			System.DateTime zeroTime = new System.DateTime (1, 1, 1);
 			// Adding the elapsed time to year 1 and subtracting 1 gives whole years; born ten
 			// years ago gives 10.
-			var currentAge = (CurrentAge + spun).Year - 1;
+			var currentAge = (zeroTime + span).Year - 1;
 			
-			// A flag of false marks an invalid date: ages up to 14 or an unreadable date.
+			// Ages up to 14 are refused, as is a date that cannot be read.
 			if (currentAge <= 14)
-				err = false;
+				dataValida = false;
 		} else
-			err = false;
+			dataValida = false;
 		
-		if (!err) {
+		if (!dataValida) {
 			form.setErrore ("Mese");
 			form.setErrore ("Giorno");
 			form.setErrore ("Anno");
 		}
 		
-		bool err2 = true;
+		bool passwordUguali = true;
 		// The comparison is case-sensitive: "Abc" and "abc" do not match.
 		if (string.Compare (dati ["Pwd"], dati ["Conferma"], false) != 0) {
 			form.setErrore ("Pwd");
 			form.setErrore ("Conferma");
-			err2 = false;
+			passwordUguali = false;
 		}
 		
 		// Both checks run first, so every bad field is marked before returning.
-		if (!err2 || !err) {
+		if (!passwordUguali || !dataValida) {
 			Debug.Log ("Form non validato2");
 			return;
 		}

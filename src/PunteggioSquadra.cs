@@ -40,7 +40,7 @@ public class PunteggioSquadra : MonoBehaviour {
 	/// the pozzetto, plus 100 for closing, minus points in hand. Example: 150 + 200 − 100 + 0 − 30
 	/// = 220.
 	/// </summary>
-	public int SetPuniteggi(Team squadra)
+	public int SetPunteggi(Team squadra)
 	{
 		int bPuliti = 0;
 		int bSporchi = 0;

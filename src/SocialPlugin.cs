@@ -404,7 +404,7 @@ public class SocialPlugin
 			
 			
 			PlayerPrefs.SetString("trofei", string.Empty);
-			spliTrofei();
+			splitTrofei();
 			
 			PlayerPrefs.SetString("data", "00/00/0000");
 			if(string.Compare(social, "facebook", true) == 0){
@@ -423,7 +423,7 @@ public class SocialPlugin
 		}
 	}
 	
-	public static void spliTrofei(){
+	public static void splitTrofei(){
 		if(PlayerPrefs.GetString("trofei").Length != 0)
 		{
 			string[] trofei = PlayerPrefs.GetString("trofei").Split(',');
@@ -479,7 +479,7 @@ public class SocialPlugin
 			PlayerPrefs.SetInt("stella_applicata", (int)info.GetNumber("stella"));
 			PlayerPrefs.SetString("stelle_comprate", info.GetString("stelle_comprate"));
 			PlayerPrefs.SetString("trofei", info.GetString("trofei"));
-			spliTrofei();
+			splitTrofei();
 			PlayerPrefs.SetString("data", info.GetString("data").Replace("\\", string.Empty));
 			
 		
@@ -531,7 +531,7 @@ public class SocialPlugin
 		// eseguo il login
 		
 	    yield return context.StartCoroutine(Login(email, password, ok, null));
-		// se non ?? confermata la sessione la registro
+		// se non è confermata la sessione la registro
 		if(string.IsNullOrEmpty(PlayerPrefs.GetString("session"))){
 			
 			Debug.Log("Eseguo la registrazione per i socialnetwork");
@@ -544,7 +544,7 @@ public class SocialPlugin
 		}
 	}
 	
-	#region Screenshoot su facebook
+	#region Screenshot su facebook
 	
 	private static Rect sizeScreen;
 	private static string mexScreen;

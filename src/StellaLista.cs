@@ -35,10 +35,10 @@ public class StellaLista : MonoBehaviour {
 		azione = transform.FindChild("azione").GetComponent<SpriteRenderer>();
 		spriteFaccia = faccia.sprite;
 		
-		// se haky ?? applicata
+		// se haky è applicata
 		if(PlayerPrefs.HasKey("stella_applicata") && 
 			string.Compare(indiceStella, string.Empty + PlayerPrefs.GetInt("stella_applicata")) == 0){
-				// se ?? quella applicata va renderizzata subito e non passa per il controllo di lista comprata
+				// se è quella applicata va renderizzata subito e non passa per il controllo di lista comprata
 				attivo.set(this);
 				screenshot.setFaccia(faccia.sprite);
 				stato = 2;
